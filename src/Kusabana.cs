@@ -1,0 +1,155 @@
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+
+
+namespace Ninja360
+{
+    class Kusabana : AsobiBase
+    {
+        //偭偺晅偐偨妏搉
+        private float rot;
+
+        /// <summary>
+        /// Each leaf starts at a random X from -2000 to 2999, at Y 2300, on one of three depth
+        /// layers, with one of three textures picked at random.
+        /// </summary>
+        public Kusabana() : base(TextureName.Kusa01)
+        {
+            this.ModelColor = new Vector3(0.7f, 0.7f, 0.7f);
+            this.scale.X = 0.5f;
+            this.scale.Y = 0.5f;
+
+            Random r = Game1.GetObject.Random;
+            //堏摦
+
+            //墘搉
+            this.direction.X = ((r.Next(10) + 1) * 0.1f) * -1;
+            // DirY ranges from -1.0 to -3.9 per frame, so the leaf always falls; DirX ranges from
+            // -0.1 to -1.0, so it always drifts left.
+            this.direction.Y = (r.Next(30) + 10) * -0.1f;
+            // DirZ is used as a spin rate (7 to 2 degrees' worth per frame, either sign), not as
+            // movement along Z.
+            this.direction.Z = (r.Next(50) + 20) * 0.1f;
+
+            if ((r.Next(2) == 0))
+            {
+                this.direction.Z *= -1;
+            }
+
+            //埵抲
+            this.position.X = -2000 + r.Next(5000);
+            this.position.Y = 2300;
+
+            int select = r.Next(3);
+            switch (select)
+            {
+                case 0:
+                    this.position.Z = -290;
+                    break;
+                case 1:
+                    this.position.Z = -590;
+                    break;
+                case 2:
+                    this.position.Z = -890;
+                    break;
+            }
+
+            select = r.Next(3);
+
+            switch (select)
+            {
+                case 0:
+                    this.SetUseTexture(TextureName.Kusa01);
+                    break;
+                case 1:
+                    this.SetUseTexture(TextureName.Kusa02);
+                    break;
+                case 2:
+                    this.SetUseTexture(TextureName.Kusa03);
+                    break;
+            }
+        }
+
+        //僗儘乕僺乕儌乕僪帪偺愝掕
+        public override void SettingNoRotate()
+        {
+            // PosZ is cleared before the Z rotation and put back afterwards, so the depth layer
+            // survives the rotation unchanged.
+            float keepZ = this.PosZ;
+            this.PosZ = 0;
+            // The angle from GetAngle is converted with ToRadians here, so it must be in degrees.
+            this.Position = Vector3.Transform(this.Position - Vector3.Zero, Matrix.CreateRotationZ(MathHelper.ToRadians(Slope.GetInstance().GetAngle())));
+            this.PosZ = keepZ;
+
+            keepZ = this.DirZ;
+            this.DirZ = 0;
+            this.Direction = Vector3.Transform(this.Direction - Vector3.Zero, Matrix.CreateRotationZ(MathHelper.ToRadians(Slope.GetInstance().GetAngle())));
+            this.DirZ = keepZ;
+        }
+
+        //峏怴
+        public override bool Update(float _angle)
+        {
+            // The spin is added up separately so that the stage angle can be subtracted fresh each
+            // frame without adding up itself.
+            this.rot += direction.Z; //傜偡
+            this.RotZ = -_angle + rot;
+
+
+            this.PosY += DirY;
+            this.PosX += DirX;
+
+            //妋擣
+            if (this.PosY < -2400||
+                this.PosY > 2400||
+                this.PosX < -2400||
+                this.PosX > 3000)
+            {
+                return true;
+            }
+            return false;
+        }
+
+        //僗儘乕僺乕儌乕僪帪偺峏怴
+        public override bool UpdateNoRotate(float _addAngleRadian)
+        {
+            // Unlike Update, the stage angle comes from Slope, and _addAngleRadian is only this
+            // frame's change in tilt.
+            this.rot += direction.Z; //傜偡
+            this.RotZ = -Slope.GetInstance().GetAngle() + rot;
+
+
+            float keepZ = this.PosZ;
+            this.PosZ = 0;
+            // Rotating both position and direction by the tilt change keeps the leaf moving the
+            // same way on screen while the stage turns.
+            this.Position = Vector3.Transform(this.Position - Vector3.Zero, Matrix.CreateRotationZ(_addAngleRadian));
+            this.PosZ = keepZ;
+
+            keepZ = this.DirZ;
+            this.DirZ = 0;
+            this.Direction = Vector3.Transform(this.Direction - Vector3.Zero, Matrix.CreateRotationZ(_addAngleRadian));
+            this.DirZ = keepZ;
+
+            this.PosY += DirY;
+            this.PosX += DirX;
+
+            //妋擣
+            if (this.PosY < -2400 ||
+                this.PosY > 2400 ||
+                this.PosX < -2400 ||
+                this.PosX > 3000)
+            {
+                return true;
+            }
+            return false;
+        }
+        
+    }
+}

@@ -1,0 +1,9 @@
+using Microsoft.Xna.Framework;
+ 
+namespace Ninja360
+{
+  /// <summary>
+  /// ThreadCodeデリゲート
+  /// </summary>
+  public delegate void ThreadCode(GameTime gameTime);
+}
