@@ -1067,7 +1067,7 @@ namespace Ninja360
 
 
 
-                    if( shakakuYoko < MathHelper.ToRadians( 90.0f ) )
+                    if( shakakuYoko < 90.0f )
                     {
                         Vector3 newPos = pos;
 

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 using Xclna.Xna.Animation;
-using Xclna.Xna.Animation.Model;
 
 namespace Ninja360
 {
@@ -72,7 +71,7 @@ namespace Ninja360
                     if (mmp.Effect is BasicPaletteEffect)
                     {
                         oldEffect = (BasicPaletteEffect)mmp.Effect;
-                        newEffect = effect2.Clone(Game1.GetObject.GraphicsDevice);
+                        newEffect = effect2.Clone();
                         newEffect.Parameters["BasicTexture"].SetValue(oldEffect.Texture);
                         mmp.Effect = newEffect;
                         oldEffect.Dispose();

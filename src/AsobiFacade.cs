@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Microsoft.Xna.Framework.Graphics;
 
 namespace Ninja360 {
     /// <summary>
@@ -144,9 +145,8 @@ namespace Ninja360 {
             //まだロードが始まっていなければ
             if (!Stage.GetInstance().IsCreate) {
                 var device = Game1.GetObject.GraphicsDevice;
-                device.RenderState.DepthBufferEnable = true;
-                device.RenderState.AlphaBlendEnable = true;
-                device.RenderState.AlphaTestEnable = true;
+                device.DepthStencilState = DepthStencilState.Default;
+                device.BlendState = BlendState.NonPremultiplied;
                 for (int i = 0; i < asobiList.Count; i++) {
                     asobiList[i].Draw(true);
                 }

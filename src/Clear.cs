@@ -3,14 +3,6 @@ using Microsoft.Xna.Framework;
 
 namespace Ninja360
 {
-    enum ClearRank
-    {
-        Gold,
-        Silver,
-        Bronze,
-        NoRank,
-    }
-
     /// <summary>
     /// Singleton stage-clear screen. Call Reset with the rank before showing it; Update returns 1
     /// once A is pressed after the intro, otherwise 0.

@@ -13,7 +13,7 @@ namespace Ninja360
     {
 
         private static EffectManage effectManage;
-        private Effect[] effect = new Effect[(int)EffectName.Num];
+        private Effect[] effect = new Effect[(int)EffectName.EffectNum];
 
         /// <summary>
         /// Slots stay null until LoadEffect fills them; GetObject returns null until GetInstance
@@ -21,7 +21,7 @@ namespace Ninja360
         /// </summary>
         private EffectManage()
         {
-            for (int i = 0; i < (int)EffectName.Num; i++)
+            for (int i = 0; i < (int)EffectName.EffectNum; i++)
             {
                 this.effect[i] = null;
             }
@@ -47,7 +47,7 @@ namespace Ninja360
         public void LoadEffect(ContentManager _content)
         {
             // Only Skin01 is loaded; any other EffectName reads back as null from GetEffect.
-            this.effect[(int)EffectName.Skin01] = _content.Load<Effect>("Effect/skinFX");
+            this.effect[(int)EffectName.Skin] = _content.Load<Effect>("Effect/skinFX");
             
         }
 
@@ -56,7 +56,7 @@ namespace Ninja360
         {
             // Both out-of-range and not-yet-loaded names give null, so callers must check the
             // result.
-            if ((int)_name < 0 || (int)_name >= (int)EffectName.Num)
+            if ((int)_name < 0 || (int)_name >= (int)EffectName.EffectNum)
             {
                 return null;
             }
@@ -71,7 +71,7 @@ namespace Ninja360
         public void Dispose()
         {
             // Unloaded slots are skipped; the array still holds the disposed effects afterwards.
-            for (int i = 0; i < (int)EffectName.Num; i++)
+            for (int i = 0; i < (int)EffectName.EffectNum; i++)
             {
                 if (this.effect[i] != null)
                 {

@@ -172,10 +172,8 @@ namespace Ninja360
                     // loop, and one pair is removed each pass.
                     index = Game1.GetObject.Random.Next(num - count);
                     index2 = int.Parse(temp.Substring((index * 2), 2));
-                    // This re-rolls the texture cell of leaves 0 to 4, not of the leaf that was
-                    // picked.
-                    this.tex[count].StartX = Game1.GetObject.Random.Next(3) * 340;
-                    this.tex[count].StartY = Game1.GetObject.Random.Next(3) * 340;
+                    this.tex[index2].StartX = Game1.GetObject.Random.Next(3) * 340;
+                    this.tex[index2].StartY = Game1.GetObject.Random.Next(3) * 340;
                     this.moveTime[index2] = 0;
                     this.order = temp.Remove(index * 2, 2);
                     this.orderList.Add((byte)index2);

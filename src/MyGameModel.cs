@@ -500,9 +500,8 @@ namespace Ninja360
             GraphicsDevice device = Game1.GetObject.GraphicsDevice;
             // These device states are set here and never restored, so they stay on for whatever is
             // drawn next.
-            device.RenderState.DepthBufferEnable = true;
-            device.RenderState.AlphaBlendEnable = true;
-            device.RenderState.AlphaTestEnable = true;
+            device.DepthStencilState = DepthStencilState.Default;
+            device.BlendState = BlendState.NonPremultiplied;
             Model mModel = ModelManage.GetInstance().GetModel(UseModel);
             BasicEffect mbasicEffect;
             foreach (ModelMesh l_mesh in mModel.Meshes)

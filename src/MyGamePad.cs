@@ -5,67 +5,6 @@ using Microsoft.Xna.Framework;
 namespace Ninja360
 {
     /// <summary>
-    /// ゲームパッドボタンの種類を表します
-    /// </summary>
-    struct PadButton
-    {
-        public static readonly PadButton A = new PadButton(Buttons.A);
-        public static readonly PadButton B = new PadButton(Buttons.B);
-        public static readonly PadButton Back = new PadButton(Buttons.Back);
-        public static readonly PadButton BigButton = new PadButton(Buttons.BigButton);
-        public static readonly PadButton DPadDown = new PadButton(Buttons.DPadDown);
-        public static readonly PadButton DPadLeft = new PadButton(Buttons.DPadLeft);
-        public static readonly PadButton DPadRight = new PadButton(Buttons.DPadRight);
-        public static readonly PadButton DPadUp = new PadButton(Buttons.DPadUp);
-        public static readonly PadButton LeftShoulder = new PadButton(Buttons.LeftShoulder);
-        public static readonly PadButton LeftStick = new PadButton(Buttons.LeftStick);
-        public static readonly PadButton RightShoulder = new PadButton(Buttons.RightShoulder);
-        public static readonly PadButton RightStick = new PadButton(Buttons.RightStick);
-        public static readonly PadButton Start = new PadButton(Buttons.Start);
-        public static readonly PadButton X = new PadButton(Buttons.X);
-        public static readonly PadButton Y = new PadButton(Buttons.Y);
-
-        public Buttons Button
-        {
-            private set;
-            get;
-        }
-
-        public override int GetHashCode()
-        {
-            return Button.GetHashCode();
-        }
-
-        public override bool Equals(object obj)
-        {
-            if (!(obj is PadButton))
-            {
-                return false;
-            }
-            PadButton other = (PadButton)obj;
-            return (this.Button == other.Button);
-        }
-
-        public PadButton(Buttons _button)
-            : this()
-        {
-            Button = _button;
-        }
-    }
-
-    /// <summary>アナログスティックの種類を表します</summary>
-    enum PadStick
-    {
-        LeftX, LeftY, RightX, RightY
-    }
-
-    /// <summary>トリガーボタンの種類を表します</summary>
-    enum PadTrigger
-    {
-        Left, Right,
-    }
-
-    /// <summary>
     /// Wraps one gamepad and gives button press and release edges, stick and trigger levels, timed
     /// vibration, and for each stick direction an edge flag (IsEnter), a held flag (IsKeep) and an
     /// auto-repeat pulse (IsInput).
@@ -562,7 +501,7 @@ namespace Ninja360
         {
             // A frame of press: up last Update and down now, so it is true for exactly one Update
             // per press.
-            if (lastState.IsButtonUp(_button.Button) && nowState.IsButtonDown(_button.Button))
+            if (lastState.IsButtonUp((Buttons)_button) && nowState.IsButtonDown((Buttons)_button))
             {
                 return true;
             }
@@ -575,7 +514,7 @@ namespace Ninja360
         /// <returns>押されていればtrue</returns>
         public bool GetButtonPress(PadButton _button)
         {
-            if (nowState.IsButtonDown(_button.Button))
+            if (nowState.IsButtonDown((Buttons)_button))
             {
                 return true;
             }
@@ -589,7 +528,7 @@ namespace Ninja360
         public bool GetButtonRelease(PadButton _button)
         {
             // A frame of release: down last Update and up now.
-            if (lastState.IsButtonDown(_button.Button) && nowState.IsButtonUp(_button.Button))
+            if (lastState.IsButtonDown((Buttons)_button) && nowState.IsButtonUp((Buttons)_button))
             {
                 return true;
             }

@@ -1,4 +1,3 @@
-using Xclna.Xna.Animation360;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
@@ -92,7 +91,7 @@ namespace Ninja360
             Game1.GetObject.SpriteBatch.Draw(TextureManage.GetObject().GetTexture((TextureName)textureNumber),
                               Position,
                               Rectangle,
-                     new Color(255, 255, 255, (byte)Alpha),
+                     new Color(255, 255, 255, Alpha),
                               MathHelper.ToRadians(Rotation),
                               CenterPosition,
                               Scale,
@@ -108,7 +107,7 @@ namespace Ninja360
             Game1.GetObject.SpriteBatch.Draw(TextureManage.GetObject().GetTexture((TextureName)textureNumber),
                               Position,
                               Rectangle,
-                     new Color(255, 255, 255, (byte)Alpha),
+                     new Color(255, 255, 255, Alpha),
                               MathHelper.ToRadians(Rotation),
                               CenterPosition,
                               Scale,
@@ -124,7 +123,7 @@ namespace Ninja360
             Game1.GetObject.SpriteBatch.Draw(TextureManage.GetObject().GetTexture((TextureName)textureNumber),
                               Position,
                               Rectangle,
-                     new Color(255, 255, 255, (byte)Alpha),
+                     new Color(255, 255, 255, Alpha),
                               MathHelper.ToRadians(Rotation),
                               CenterPosition,
                               Scale,
@@ -251,7 +250,7 @@ namespace Ninja360
             // Values at or past NumOfTexture are ignored and the current texture is kept.
             set 
             {
-                if ((byte)value < 0 || (byte)value >= (byte)TextureName.NumOfTexture) return;
+                if ((byte)value < 0 || (byte)value >= (byte)TextureName.TextureNum) return;
                 textureNumber = (byte)value; 
             }
         }

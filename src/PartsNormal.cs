@@ -432,9 +432,7 @@ namespace Ninja360
 
                 case PartsNormalID.Ita12:
                     UseModel = ModelName.Ita12;
-                    // Ita12 uses the Ita11 collision shape, so changing Ita11_Collision changes
-                    // both.
-                    colModel = ModelName.Ita11_Collision;
+                    colModel = ModelName.Ita12_Collision;
                     break;
 
                 case PartsNormalID.Maru1:

@@ -505,7 +505,7 @@ namespace Ninja360
                 if (!objList[i].IsItem && !objList[i].IsCheckPoint)
                 {
                     // パーツのタイプによって処理を分ける
-                    switch (objList[i].PartsType)
+                    switch (objList[i].ActionType)
                     {
                         // その他いろんな種類になったら処理を足す
                         default:
@@ -553,7 +553,7 @@ namespace Ninja360
                 if (!objList[i].IsItem && !objList[i].IsCheckPoint)
                 {
                     // パーツのタイプによって処理を分ける
-                    switch (objList[i].PartsType)
+                    switch (objList[i].ActionType)
                     {
                         // その他いろんな種類になったら処理を足す
                         default:

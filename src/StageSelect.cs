@@ -589,6 +589,7 @@ namespace Ninja360
                         IsTechnique = true;
                         IsTutorial = false;
                         IsExample = false;
+                        StageTime.GetInstance().IsNowStageClear = false;
 
                         GameState.GetInstance().IsReplay = true;
                         GameMain.GetInstance().IsLoad = true;
@@ -606,6 +607,7 @@ namespace Ninja360
                         IsTechnique = true;
                         IsTutorial = false;
                         IsExample = false;
+                        StageTime.GetInstance().IsNowStageClear = false;
 
                         GameState.GetInstance().IsReplay = true;
                         GameMain.GetInstance().IsLoad = true;
@@ -667,6 +669,7 @@ namespace Ninja360
                         IsTechnique = true;
                         IsTutorial = false;
                         IsExample = false;
+                        StageTime.GetInstance().IsNowStageClear = false;
 
                         GameState.GetInstance().IsReplay = true;
                         GameMain.GetInstance().IsLoad = true;
@@ -910,7 +913,7 @@ namespace Ninja360
                 // Counts over all stages from Stage001 up to, but not including, Warp. The three
                 // counts are cumulative, so a lower state value also counts toward every looser
                 // tier.
-                for (StageID id = StageID.Stage001; (int)id < (int)StageID.Warp; id++)
+                for (StageID id = StageID.Stage001; (int)id < (int)StageID.StageNum; id++)
                 {
                     switch (clearState.GetClearState(id))
                     {
@@ -955,7 +958,7 @@ namespace Ninja360
             int numB = 0;
             int numC = 0;
             ClearState clearState = ClearState.GetInstance();
-            for (StageID id = StageID.Stage001; (int)id < (int)StageID.Warp; id++)
+            for (StageID id = StageID.Stage001; (int)id < (int)StageID.StageNum; id++)
             {
                 switch (clearState.GetClearState(id))
                 {
@@ -988,7 +991,7 @@ namespace Ninja360
             {
                 // Technique stages are laid out consecutively from Technique01, so tecStage 1..5
                 // maps to Technique01..Technique01+4.
-                Stage.GetInstance().CreateStage((StageID)(StageID.Technique01 + tecStage - 1));
+                Stage.GetInstance().CreateStage((StageID)(StageID.Technique1 + tecStage - 1));
                 bButton.Alpha = 0;
                 example.Alpha = 0;
             }

@@ -38,5 +38,6 @@ namespace Ninja360
         /// Technique has no case in GameMain's update or draw switches.
         /// </summary>
         Technique,
+        Asobi,
     }
 }

@@ -106,8 +106,11 @@ namespace Ninja360
     Tutorial = 88,
     Credit = 89,
     Icon = 90,
+    Kusa01,
+    Kusa02,
+    Kusa03,
     /// <summary>
-    /// Implicitly one past Icon, so 91; it equals the number of textures only while the values stay
+    /// Implicitly one past Kusa03, so 94; it equals the number of textures only while the values stay
     /// contiguous from 0, and it can size a per-texture array.
     /// </summary>
     TextureNum

@@ -364,6 +364,7 @@ namespace Ninja360
             word.StartY = 130;
             word.Height = 60;
             word.Position = frame.Position;
+            button.StartX = 384;
         }
 
         /// <summary>

@@ -1,0 +1,9 @@
+namespace Ninja360
+{
+    /// <summary>
+    /// ボイス名
+    /// </summary>
+    public enum VoiceID : byte
+    {
+    }
+}
