@@ -20,6 +20,7 @@ namespace Tests
         static Game1 game;
         static Exception failure;
         static long frame;
+        static Thread gameThread;
         static readonly ConcurrentQueue<Action> work = new ConcurrentQueue<Action>();
         static readonly object gate = new object();
 
@@ -54,6 +55,7 @@ namespace Tests
                 }
             });
             thread.IsBackground = true;
+            gameThread = thread;
             thread.Start();
             created.Wait();
             Frames(2);
@@ -75,6 +77,10 @@ namespace Tests
         /// <summary>Runs f on the game thread before the next frame's update and returns its value.</summary>
         public static T Call<T>(Func<T> f)
         {
+            if (Thread.CurrentThread == gameThread)
+            {
+                return f();
+            }
             T result = default(T);
             Exception thrown = null;
             bool done = false;
@@ -119,15 +125,95 @@ namespace Tests
             Frames(3);
         }
 
+        /// <summary>
+        /// Brings the game back to the stage select from wherever an earlier test left it, the way
+        /// a player would: Start on the title, pause and back in play, A on the clear and
+        /// game-over screens, B on the exit box.
+        /// </summary>
+        public static void ToSelect()
+        {
+            VirtualPad.ReleaseAll();
+            for (int i = 0; i < 200; i++)
+            {
+                MenuState m = Menu;
+                State s = Call(() => GameState.GetInstance().NowState);
+                if (m == MenuState.StageSelect && s == State.Title)
+                {
+                    if (!(bool)Call(() => PrivateProperty(StageSelect.GetInstance(), "IsEnd")))
+                    {
+                        Until(() => !Stage.GetInstance().IsCreate, 600);
+                        return;
+                    }
+                    Push(PadInput.B);
+                }
+                else if (m == MenuState.Title)
+                {
+                    Push(PadInput.Start);
+                }
+                else if (m == MenuState.Pause)
+                {
+                    Push(PadInput.DPadDown);
+                    Push(PadInput.A);
+                }
+                else if ((s == State.Game || s == State.Tutorial) && (m == MenuState.Game || m == MenuState.Tutorial))
+                {
+                    Push(PadInput.Start);
+                }
+                else if (m == MenuState.Clear || m == MenuState.Miss)
+                {
+                    Push(PadInput.A);
+                }
+                else
+                {
+                    Frames(10);
+                }
+            }
+            throw new TimeoutException("could not get back to the stage select");
+        }
+
+        /// <summary>The select's page: 0 tutorial, 1 technique, 2..100 Stage001..099.</summary>
+        public static int Page
+        {
+            get { return Call(() => (int)Private(StageSelect.GetInstance(), "stage")); }
+        }
+
+        /// <summary>Moves the select to a page with RB and Right, as a player does, and waits for its preview.</summary>
+        public static void SelectPage(int page)
+        {
+            while (Page != page)
+            {
+                int ahead = (page - Page + 101) % 101;
+                Push(ahead >= 5 ? PadInput.RightShoulder : PadInput.DPadRight);
+            }
+            Until(() => !Stage.GetInstance().IsCreate, 600);
+        }
+
+        /// <summary>Starts the page's stage with A and waits until play begins after the countdown.</summary>
+        public static void EnterStage(int page)
+        {
+            ToSelect();
+            SelectPage(page);
+            Push(PadInput.A);
+            if (!Until(() => GameState.GetInstance().NowState == State.Game, 1200))
+            {
+                throw new TimeoutException("the stage did not start");
+            }
+        }
+
+        public static object PrivateProperty(object owner, string property)
+        {
+            return owner.GetType().GetProperty(property, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
         public static MenuState Menu
         {
-            get { return (MenuState)Private(MenuFacade.GetInstance(), "state"); }
+            get { return Call(() => (MenuState)Private(MenuFacade.GetInstance(), "state")); }
         }
 
         /// <summary>Reads a private field of one of the game's objects.</summary>
         public static object Private(object owner, string field)
         {
-            return owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            return owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static).GetValue(owner);
         }
 
         static void Wait(Func<bool> cond, int ms)
@@ -167,6 +253,21 @@ namespace Tests
                     Monitor.PulseAll(gate);
                 }
             }
+        }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the game tests by method name, so that the exit test (named to sort last) ends the
+    /// shared game only after every other test.
+    /// </summary>
+    public class ByName : Xunit.Sdk.ITestCaseOrderer
+    {
+        public System.Collections.Generic.IEnumerable<T> OrderTestCases<T>(System.Collections.Generic.IEnumerable<T> testCases) where T : Xunit.Abstractions.ITestCase
+        {
+            return System.Linq.Enumerable.OrderBy(testCases, t => t.TestMethod.Method.Name, System.StringComparer.Ordinal);
         }
     }
 }
