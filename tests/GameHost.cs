@@ -155,7 +155,7 @@ namespace Tests
                     Push(PadInput.DPadDown);
                     Push(PadInput.A);
                 }
-                else if ((s == State.Game || s == State.Tutorial) && (m == MenuState.Game || m == MenuState.Tutorial))
+                else if ((s == State.Game || s == State.Tutorial) && (m == MenuState.Game || m == MenuState.Tutorial || m == MenuState.CountDown))
                 {
                     Push(PadInput.Start);
                 }
