@@ -16,21 +16,21 @@ namespace Tests
         public void J13_HudTogglesAndCameraControlsWorkInPlay()
         {
             GameHost.EnterStage(2);
-            bool hint = More.On(() => Stage.GetInstance().IsDrawHint), ghost = More.On(() => Stage.GetInstance().IsDrawGhost);
+            bool hint = GameHost.Call(() => Stage.GetInstance().IsDrawHint), ghost = GameHost.Call(() => Stage.GetInstance().IsDrawGhost);
             GameHost.Push(PadInput.Y);
             GameHost.Push(PadInput.X);
-            Assert.Equal(!hint, More.On(() => Stage.GetInstance().IsDrawHint));
-            Assert.Equal(!ghost, More.On(() => Stage.GetInstance().IsDrawGhost));
+            Assert.Equal(!hint, GameHost.Call(() => Stage.GetInstance().IsDrawHint));
+            Assert.Equal(!ghost, GameHost.Call(() => Stage.GetInstance().IsDrawGhost));
             GameHost.Push(PadInput.Y);
             GameHost.Push(PadInput.X);
             var modes = new List<byte>();
             for (int i = 0; i < 3; i++)
             {
                 GameHost.Push(PadInput.RightShoulder);
-                modes.Add(More.On(() => (byte)More.P(Stage.GetInstance(), "bgType")));
+                modes.Add(GameHost.Call(() => (byte)GameHost.Private(Stage.GetInstance(), "bgType")));
             }
             Assert.Equal(new byte[] { 1, 2, 0 }, modes);
-            Func<float> dis = () => More.On(() => (float)More.P(GameCamera.GetInstance(), "dis"));
+            Func<float> dis = () => GameHost.Call(() => (float)GameHost.Private(GameCamera.GetInstance(), "dis"));
             VirtualPad.SetTrigger(PadSide.Left, 1);
             GameHost.Frames(10);
             Assert.True(dis() > 850);
@@ -44,7 +44,7 @@ namespace Tests
             GameHost.Push(PadInput.RightStick);
             VirtualPad.SetStick(PadSide.Right, 1, 0);
             GameHost.Frames(3);
-            Assert.Equal(400f, More.On(() => GameCamera.GetInstance().Target.X - Player.GetInstance().Position.X), 1);
+            Assert.Equal(400f, GameHost.Call(() => GameCamera.GetInstance().Target.X - Player.GetInstance().Position.X), 1);
             GameHost.ToSelect();
         }
 
@@ -66,7 +66,7 @@ namespace Tests
             GameHost.Push(PadInput.A);
             Assert.True(GameHost.Until(() => More.NowState == State.CountDown, 600));
             Assert.Equal(3, More.Coins());
-            Assert.Equal(-480f, More.On(() => Player.GetInstance().Position.X));
+            Assert.Equal(-480f, GameHost.Call(() => Player.GetInstance().Position.X));
             Assert.True(GameHost.Until(() => More.NowState == State.Game, 600));
             More.Back();
             Assert.Equal(MenuState.Miss, GameHost.Menu);
@@ -96,9 +96,9 @@ namespace Tests
                 TargetTimeManage.GetTargetTime(StageID.Stage001, out g, out s, out b);
                 var rank = time <= int.Parse(g) ? ClearRank.Gold : time <= int.Parse(s) ? ClearRank.Silver
                     : time <= int.Parse(b) ? ClearRank.Bronze : ClearRank.NoRank;
-                Assert.Equal(rank, More.On(() => (ClearRank)More.P(Clear.GetInstance(), "clearRank")));
-                Assert.Equal(time.ToString("00000"), More.On(() => ClearTimeManage.GetInstance().GetTime(StageID.Stage001)));
-                Assert.Equal((byte)rank, More.On(() => ClearState.GetInstance().GetClearState(StageID.Stage001)));
+                Assert.Equal(rank, GameHost.Call(() => (ClearRank)GameHost.Private(Clear.GetInstance(), "clearRank")));
+                Assert.Equal(time.ToString("00000"), GameHost.Call(() => ClearTimeManage.GetInstance().GetTime(StageID.Stage001)));
+                Assert.Equal((byte)rank, GameHost.Call(() => ClearState.GetInstance().GetClearState(StageID.Stage001)));
                 Assert.True(GameHost.Until(() => !GameMain.GetInstance().IsSave, 600));
                 Assert.StartsWith(time.ToString("00000"), More.Read("Data.nin"));
                 Assert.StartsWith(((int)rank).ToString(), More.Read("Clear.nin"));
@@ -124,7 +124,7 @@ namespace Tests
                 string[] file = More.Read("GhostStage001.nin").Split('_');
                 var path = file.Skip(1).Take(int.Parse(file[0].Substring(1))).Select(float.Parse).ToList();
                 GameHost.EnterStage(2);
-                var model = More.On(() => (MyModel)More.P(Ghost.GetInstance(), "model"));
+                var model = GameHost.Call(() => (MyModel)GameHost.Private(Ghost.GetInstance(), "model"));
                 var seen = new List<float>();
                 GameHost.Until(() => { seen.Add(model.PosX); return seen.Count >= 150; }, 200);
                 int j = 0;
@@ -135,7 +135,7 @@ namespace Tests
                 }
                 Assert.True(seen.Distinct().Count() > 20);
                 Assert.Contains(model, More.DrawQueue());
-                Assert.Equal(-480f, More.On(() => Player.GetInstance().Position.X));
+                Assert.Equal(-480f, GameHost.Call(() => Player.GetInstance().Position.X));
             }
             finally
             {
@@ -160,7 +160,7 @@ namespace Tests
                 for (int i = 0; i < 3; i++)
                 {
                     GameHost.Push(PadInput.B);
-                    ticks.Add(More.On(() => GameHost.Game.TargetElapsedTime.Ticks));
+                    ticks.Add(GameHost.Call(() => GameHost.Game.TargetElapsedTime.Ticks));
                 }
                 Assert.Equal(new[] { TimeSpan.TicksPerSecond / 30, TimeSpan.TicksPerSecond / 120, TimeSpan.TicksPerSecond / 60 }, ticks);
                 Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.Clear, 1500));
@@ -177,16 +177,16 @@ namespace Tests
         public void J19_ExampleAndTechniqueDrillsPlayTheirRecordingsAndReturn()
         {
             GameHost.ToSelect();
-            byte state = More.On(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
+            byte state = GameHost.Call(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
             try
             {
                 GameHost.Do(() => ClearState.GetInstance().SetClearState(StageID.Stage001, 1));
                 GameHost.SelectPage(2);
                 More.Drill(PadInput.B, "Examplekantan1", true);
                 GameHost.SelectPage(1);
-                int next = More.On(() => StageSelect.GetInstance().TechniqueStage) % 5 + 1;
+                int next = GameHost.Call(() => StageSelect.GetInstance().TechniqueStage) % 5 + 1;
                 GameHost.Push(PadInput.A);
-                Assert.Equal(next, More.On(() => StageSelect.GetInstance().TechniqueStage));
+                Assert.Equal(next, GameHost.Call(() => StageSelect.GetInstance().TechniqueStage));
                 string name = "Technique" + StageManage.GetStageName(StageID.Technique1 + next - 1);
                 More.Drill(PadInput.X, name + "Gold", true);
                 More.Drill(PadInput.Y, name + "Silver", false);
@@ -203,18 +203,18 @@ namespace Tests
         public void J19_DrillAfterAClearedStageDrawsNoLeftoverGhost()
         {
             GameHost.ToSelect();
-            byte state = More.On(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
+            byte state = GameHost.Call(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
             try
             {
                 GameHost.Do(() => ClearState.GetInstance().SetClearState(StageID.Stage001, 0));
                 GameHost.EnterStage(2);
-                Assert.True(More.On(() => StageTime.GetInstance().IsNowStageClear));
+                Assert.True(GameHost.Call(() => StageTime.GetInstance().IsNowStageClear));
                 GameHost.ToSelect();
                 GameHost.SelectPage(1);
                 GameHost.Push(PadInput.X);
                 Assert.True(GameHost.Until(() => More.NowState == State.Game, 1200));
                 GameHost.Frames(3);
-                Assert.DoesNotContain(More.On(() => More.P(Ghost.GetInstance(), "model")), More.DrawQueue());
+                Assert.DoesNotContain(GameHost.Call(() => GameHost.Private(Ghost.GetInstance(), "model")), More.DrawQueue());
             }
             finally
             {
@@ -227,7 +227,7 @@ namespace Tests
         public void J20_TutorialWalksItsPagesAndStagesBackToTheSelect()
         {
             bool ghost = More.StartTutorial();
-            int[] bPages = More.On(() => Game1.GetObject.IsJapan) ? new[] { 3, 6, 7, 8 } : new[] { 3, 7, 8, 9 };
+            int[] bPages = GameHost.Call(() => Game1.GetObject.IsJapan) ? new[] { 3, 6, 7, 8 } : new[] { 3, 7, 8, 9 };
             for (int page = 0; page < 14; page++)
             {
                 Assert.Equal(page, More.TutorialPage());
@@ -235,7 +235,7 @@ namespace Tests
                 Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.Tutorial, 600));
             }
             Assert.Equal(14, More.TutorialPage());
-            Assert.Equal(StageID.Tutorial05, More.On(() => Stage.GetInstance().NowStageID));
+            Assert.Equal(StageID.Tutorial05, GameHost.Call(() => Stage.GetInstance().NowStageID));
             GameHost.Push(PadInput.B);
             Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.StageSelect, 600));
             GameHost.Do(() => Stage.GetInstance().IsDrawGhost = ghost);
@@ -249,10 +249,10 @@ namespace Tests
             {
                 GameHost.Push(PadInput.X);
             }
-            Func<int> glyph = () => More.On(() => ((MyTexture2D)More.P(Tutorial.GetInstance(), "button")).StartX);
+            Func<int> glyph = () => GameHost.Call(() => ((MyTexture2D)GameHost.Private(Tutorial.GetInstance(), "button")).StartX);
             Assert.Equal(256, glyph());
             GameHost.Push(PadInput.Start);
-            Assert.Equal(0, More.On(() => ((MyTexture2D)More.P(Pause.GetInstance(), "retry")).Alpha));
+            Assert.Equal(0, GameHost.Call(() => ((MyTexture2D)GameHost.Private(Pause.GetInstance(), "retry")).Alpha));
             GameHost.Push(PadInput.A);
             Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.StageSelect, 600));
             More.StartTutorial();
@@ -273,22 +273,22 @@ namespace Tests
                 { BackID.Chikurin, new[] { typeof(Sasa) } },
             };
             GameHost.EnterStage(2);
-            var list = More.On(() => (List<AsobiBase>)More.P(AsobiFacade.GetInstance(), "asobiList"));
+            var list = GameHost.Call(() => (List<AsobiBase>)GameHost.Private(AsobiFacade.GetInstance(), "asobiList"));
             foreach (var kind in kinds)
             {
                 // Spawns are random: the stage's own frame update runs until one comes.
-                Assert.True(More.On(() =>
+                Assert.True(GameHost.Call(() =>
                 {
                     AsobiFacade.GetInstance().Reset();
                     Stage.GetInstance().Back = kind.Key;
                     for (int i = 0; i < 10000 && list.Count == 0; i++) Stage.GetInstance().Update();
                     return list.Count > 0;
                 }));
-                Assert.All(More.On(() => list.Select(a => a.GetType()).ToArray()), t => Assert.Contains(t, kind.Value));
-                AsobiBase one = More.On(() => list[0]);
-                var look = More.On(() => Tuple.Create(one.Position, More.P(one, "useTexture")));
+                Assert.All(GameHost.Call(() => list.Select(a => a.GetType()).ToArray()), t => Assert.Contains(t, kind.Value));
+                AsobiBase one = GameHost.Call(() => list[0]);
+                var look = GameHost.Call(() => Tuple.Create(one.Position, GameHost.Private(one, "useTexture")));
                 Assert.True(GameHost.Until(() => More.DrawQueue().Contains(one), 3));
-                Assert.True(GameHost.Until(() => !list.Contains(one) || !look.Equals(Tuple.Create(one.Position, More.P(one, "useTexture"))), 120));
+                Assert.True(GameHost.Until(() => !list.Contains(one) || !look.Equals(Tuple.Create(one.Position, GameHost.Private(one, "useTexture"))), 120));
             }
             GameHost.ToSelect();
         }
@@ -313,7 +313,7 @@ namespace Tests
         public void R_SelectOffersReplayOnlyWhenPlayedAndExampleOnlyForGoldOrSilver()
         {
             GameHost.ToSelect();
-            byte state = More.On(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
+            byte state = GameHost.Call(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
             try
             {
                 GameHost.SelectPage(2);
@@ -337,10 +337,10 @@ namespace Tests
         {
             GameHost.ToSelect();
             // Move acts on a tilt over 0.2, so a replay must get back every recorded value over 20.
-            int[] rec = More.On(() =>
+            int[] rec = GameHost.Call(() =>
             {
                 InputRecord ir = InputRecord.GetInstance();
-                bool started = (bool)More.P(ir, "isStart");
+                bool started = (bool)GameHost.Private(ir, "isStart");
                 ir.Start();
                 ir.ResetRec();
                 ir.AddInput(20, -20, false);
@@ -356,19 +356,9 @@ namespace Tests
         // Helpers, nested so that their names cannot clash with other files'.
         static class More
         {
-            internal static T On<T>(Func<T> f)
-            {
-                return GameHost.Call(f);
-            }
-
-            internal static object P(object owner, string field)
-            {
-                return GameHost.Private(owner, field);
-            }
-
             internal static State NowState
             {
-                get { return On(() => GameState.GetInstance().NowState); }
+                get { return GameHost.Call(() => GameState.GetInstance().NowState); }
             }
 
             // In play: pause, then back (game-over screen, or the select for drills and replays).
@@ -391,7 +381,7 @@ namespace Tests
 
             internal static int Coins()
             {
-                return On(() => (int)P(StageTime.GetInstance(), "kNum"));
+                return GameHost.Call(() => (int)GameHost.Private(StageTime.GetInstance(), "kNum"));
             }
 
             // The save container: the one folder under the storage root.
@@ -411,7 +401,7 @@ namespace Tests
             // What the last frame queued for see-through drawing.
             internal static object[] DrawQueue()
             {
-                return On(() => ((object[])P(Basic.GetInstance(), "gameObject")).Where(o => o != null).ToArray());
+                return GameHost.Call(() => ((object[])GameHost.Private(Basic.GetInstance(), "gameObject")).Where(o => o != null).ToArray());
             }
 
             // Stage 1's best time, clear state and the saved files, put back by the returned action.
@@ -419,8 +409,8 @@ namespace Tests
             {
                 string dir = Dir;
                 var files = Directory.GetFiles(dir).ToDictionary(f => f, File.ReadAllBytes);
-                string time = On(() => ClearTimeManage.GetInstance().GetTime(StageID.Stage001));
-                byte state = On(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
+                string time = GameHost.Call(() => ClearTimeManage.GetInstance().GetTime(StageID.Stage001));
+                byte state = GameHost.Call(() => ClearState.GetInstance().GetClearState(StageID.Stage001));
                 return () =>
                 {
                     GameHost.Until(() => !GameMain.GetInstance().IsSave, 600);
@@ -452,7 +442,7 @@ namespace Tests
                 VirtualPad.SetStick(PadSide.Left, 1, 0);
                 Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.Clear, 1500));
                 VirtualPad.ReleaseAll();
-                return On(() => StageTime.GetInstance().GetTime());
+                return GameHost.Call(() => StageTime.GetInstance().GetTime());
             }
 
             // A drill must load its Content/Data recording and end on the select: run to its clear, or by pause's back.
@@ -462,7 +452,7 @@ namespace Tests
                 int count = int.Parse(text.Substring(text.IndexOf('S') + 1).Split('_')[0]);
                 GameHost.Push(button);
                 Assert.True(GameHost.Until(() => NowState == State.Game, 1200));
-                Assert.Equal(count, On(() => ((Queue<short>)P(InputRecord.GetInstance(), "keepleftxStcQue")).Count));
+                Assert.Equal(count, GameHost.Call(() => ((Queue<short>)GameHost.Private(InputRecord.GetInstance(), "keepleftxStcQue")).Count));
                 if (!run)
                 {
                     Back();
@@ -474,7 +464,7 @@ namespace Tests
             internal static bool StartTutorial()
             {
                 GameHost.ToSelect();
-                bool ghost = On(() => Stage.GetInstance().IsDrawGhost);
+                bool ghost = GameHost.Call(() => Stage.GetInstance().IsDrawGhost);
                 GameHost.SelectPage(0);
                 GameHost.Push(PadInput.A);
                 Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.Tutorial, 1200));
@@ -483,12 +473,12 @@ namespace Tests
 
             internal static int TutorialPage()
             {
-                return On(() => (int)(byte)P(Tutorial.GetInstance(), "state"));
+                return GameHost.Call(() => (int)(byte)GameHost.Private(Tutorial.GetInstance(), "state"));
             }
 
             internal static string Bgm()
             {
-                var cue = On(() => (Cue)P(Sound.GetObject(), "cue"));
+                var cue = GameHost.Call(() => (Cue)GameHost.Private(Sound.GetObject(), "cue"));
                 return cue != null && cue.IsPlaying ? cue.Name : null;
             }
 
@@ -496,7 +486,7 @@ namespace Tests
             internal static bool PushPlays(PadInput button, string cue)
             {
                 VirtualPad.Press(button);
-                bool played = GameHost.Until(() => ((List<Cue>)P(P(Sound.GetObject(), "audioEngine"), "ActiveCues")).Any(c => c.Name == cue && c.IsPlaying), 4);
+                bool played = GameHost.Until(() => ((List<Cue>)GameHost.Private(GameHost.Private(Sound.GetObject(), "audioEngine"), "ActiveCues")).Any(c => c.Name == cue && c.IsPlaying), 4);
                 VirtualPad.Release(button);
                 GameHost.Frames(3);
                 return played;
@@ -504,7 +494,7 @@ namespace Tests
 
             internal static float MusicVolume()
             {
-                return On(() => ((float[])P(((AudioEngine)P(Sound.GetObject(), "audioEngine")).GetCategory("Music"), "_volume"))[0]);
+                return GameHost.Call(() => ((float[])GameHost.Private(((AudioEngine)GameHost.Private(Sound.GetObject(), "audioEngine")).GetCategory("Music"), "_volume"))[0]);
             }
         }
     }
