@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -66,15 +67,18 @@ namespace Ninja360
                 foreach (ModelMeshPart mmp in mm.MeshParts)
                 {
                     // Each part gets its own clone so per-model parameters do not leak into the
-                    // shared Skin effect. The texture is copied over before the old effect is
-                    // disposed.
+                    // shared Skin effect. The texture is copied over, and the old effect is
+                    // disposed once no part uses it any more.
                     if (mmp.Effect is BasicPaletteEffect)
                     {
                         oldEffect = (BasicPaletteEffect)mmp.Effect;
                         newEffect = effect2.Clone();
                         newEffect.Parameters["BasicTexture"].SetValue(oldEffect.Texture);
                         mmp.Effect = newEffect;
-                        oldEffect.Dispose();
+                        if (!model.Meshes.Any(m => m.MeshParts.Any(p => p.Effect == oldEffect)))
+                        {
+                            oldEffect.Dispose();
+                        }
 
                     }
                 }

@@ -29,9 +29,8 @@ namespace Ninja360 {
                 float angle = Slope.GetInstance().GetAngle();
                 for (int i = 0; i < asobiList.Count; i++) {
                     if (asobiList[i].Update(angle)) {
-                        // Removing while counting up skips the element that slides into slot i; it
-                        // is then updated next frame instead.
-                        asobiList.Remove(this.asobiList[i]);
+                        // The element that slides into slot i is updated next, in this frame.
+                        asobiList.Remove(this.asobiList[i--]);
                     }
                 }
             }
@@ -41,7 +40,7 @@ namespace Ninja360 {
                 float angle = Slope.GetInstance().GetAddAngleRadian();
                 for (int i = 0; i < asobiList.Count; i++) {
                     if (asobiList[i].UpdateNoRotate(angle)) {
-                        asobiList.Remove(this.asobiList[i]);
+                        asobiList.Remove(this.asobiList[i--]);
                     }
                 }
             }

@@ -46,7 +46,7 @@ namespace Ninja360
         //僼僅儞僩儘乕僪
         public void LoadEffect(ContentManager _content)
         {
-            // Only Skin01 is loaded; any other EffectName reads back as null from GetEffect.
+            // Only Skin is loaded; any other EffectName reads back as null from GetEffect.
             this.effect[(int)EffectName.Skin] = _content.Load<Effect>("Effect/skinFX");
             
         }

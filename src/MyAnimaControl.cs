@@ -62,12 +62,13 @@ namespace Ninja360
                 if (currentAnima.IsLooping == false)
                 {
                     // endFunc runs every frame that a non-looping clip stays at its end, not just
-                    // once, unless the callback changes the animation.
+                    // once, unless the callback changes the animation. The clip is held at its end
+                    // first, so a clip the callback changes to keeps its own start time.
+                    currentTime = endTime;
                     if (endFunc != null)
                     {
                         endFunc(this);
                     }
-                    currentTime = endTime;
                 }
                 else
                 {
@@ -159,6 +160,7 @@ namespace Ninja360
 
             changeTime = _changeTime;
             currentTime = 0;
+            nowAnimeStartTime = 0;
 
             // 各ボーン
             foreach (Xclna.Xna.Animation.BonePose bp in animator.BonePoses)
@@ -206,9 +208,7 @@ namespace Ninja360
         /// <param name="_gameTime">Gameクラス</param>
         public void SetElapsedTime(GameTime _gameTime)
         {
-            // Milliseconds is only the millisecond part of the elapsed time, so a frame of one
-            // second or longer loses its whole seconds.
-            this.SetElapsedTime((long)_gameTime.ElapsedGameTime.Milliseconds);
+            this.SetElapsedTime((long)_gameTime.ElapsedGameTime.TotalMilliseconds);
         }
         /// <summary>
         /// アニメーションのコントローラーを取得

@@ -197,12 +197,12 @@ namespace Ninja360
         /// <returns>現在の姿勢を表す行列</returns>
         public virtual Matrix ComputeMatrixA()
         {
-            // Reads the camera singleton with no null check, so this must only run once a camera
-            // exists.
+            // With no camera, the billboard renderer's fixed view (from (0, 200, 500) to the
+            // origin) is faced instead.
             Camera camera = Camera.GetObject();
             // カメラが見ている方向は、カメラの位置から見たターゲットの位置への方向なので、
             // 行列を逆行列（転置行列）にします
-            Matrix worldA = Matrix.CreateLookAt(camera.Position, camera.Target, camera.Up);
+            Matrix worldA = camera == null ? Matrix.CreateLookAt(new Vector3(0, 200, 500), Vector3.Zero, Vector3.Up) : Matrix.CreateLookAt(camera.Position, camera.Target, camera.Up);
             // Inverting the view matrix gives a world matrix whose axes match the camera's axes,
             // so the mesh always faces the screen.
             worldA = Matrix.Invert(worldA);
@@ -362,8 +362,7 @@ namespace Ninja360
         public override void Rendering()
         {
             Model mModel = ModelManage.GetObject().GetModel((ModelName)modelName);
-            // The bone transforms are filled in but never applied to World, so every mesh uses the
-            // same world matrix.
+            // Each mesh is placed by its bone's transform before the object's world matrix.
             Matrix[] mtransforms = new Matrix[mModel.Bones.Count];
             mModel.CopyAbsoluteBoneTransformsTo(mtransforms);
             BasicEffect mbasicEffect;
@@ -377,11 +376,11 @@ namespace Ninja360
                     mbasicEffect.PreferPerPixelLighting = true;
                     if (isBillboard)
                     {
-                        mbasicEffect.World = ComputeMatrixA();
+                        mbasicEffect.World = mtransforms[l_mesh.ParentBone.Index] * ComputeMatrixA();
                     }
                     else
                     {
-                        mbasicEffect.World = ComputeMatrix();
+                        mbasicEffect.World = mtransforms[l_mesh.ParentBone.Index] * ComputeMatrix();
                     }
                     mbasicEffect.DiffuseColor = ModelColor;
                     mbasicEffect.AmbientLightColor = new Vector3(0.68f, 0.68f, 0.68f);
@@ -426,7 +425,7 @@ namespace Ninja360
                     mbasicEffect.LightingEnabled = true;
                     mbasicEffect.EnableDefaultLighting();
                     mbasicEffect.PreferPerPixelLighting = true;
-                    mbasicEffect.World = _matWorld;
+                    mbasicEffect.World = mtransforms[l_mesh.ParentBone.Index] * _matWorld;
                     mbasicEffect.DiffuseColor = new Vector3(1, 1, 1);
                     mbasicEffect.AmbientLightColor = new Vector3(0.4f, 0.4f, 0.4f);
                     mbasicEffect.EmissiveColor = Vector3.Zero;

@@ -47,8 +47,9 @@ namespace Ninja360
         int s;
 
         /// <summary>
-        /// If the slot is already claimed, index is set to 10 and the constructor returns early, so
-        /// the state, timers and nTime stay unset (nTime is allocated first and is all zero).
+        /// If the slot is already claimed, the constructor returns early and leaves the shared index
+        /// as it is, so the state, timers and nTime stay unset (nTime is allocated first and is all
+        /// zero).
         /// </summary>
         public MyGamePad(PlayerIndex _index)
         {
@@ -59,7 +60,6 @@ namespace Ninja360
                 case PlayerIndex.One:
                     if (isUse1)
                     {
-                        index = 10;
                         return;
                     }
                     else
@@ -70,7 +70,6 @@ namespace Ninja360
                 case PlayerIndex.Two:
                     if (isUse2)
                     {
-                        index = 10;
                         return;
                     }
                     else
@@ -81,7 +80,6 @@ namespace Ninja360
                 case PlayerIndex.Three:
                     if (isUse3)
                     {
-                        index = 10;
                         return;
                     }
                     else
@@ -92,7 +90,6 @@ namespace Ninja360
                 case PlayerIndex.Four:
                     if (isUse4)
                     {
-                        index = 10;
                         return;
                     }
                     else

@@ -272,7 +272,7 @@ namespace Ninja360
                     }
                     // Turned 90 degrees about X so the model stands up, then spun by RotZ. Z is
                     // fixed at -50 whatever PosZ is.
-                    basicEffect.World = Matrix.CreateScale(Scale) *
+                    basicEffect.World = transforms[mesh.ParentBone.Index] * Matrix.CreateScale(Scale) *
                                         (Matrix.CreateFromQuaternion(Quaternion.CreateFromAxisAngle(Vector3.Right, MathHelper.ToRadians(90))) * Matrix.CreateRotationZ(MathHelper.ToRadians(rotation.Z))) *
                                         Matrix.CreateTranslation(new Vector3(position.X, position.Y, -50));
                     basicEffect.DiffuseColor = Vector3.One;

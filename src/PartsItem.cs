@@ -67,7 +67,7 @@ namespace Ninja360
                     be.LightingEnabled = true;
                     be.EnableDefaultLighting();
                     be.PreferPerPixelLighting = true;
-                    be.World = ComputeMatrix();
+                    be.World = transforms[mesh.ParentBone.Index] * ComputeMatrix();
 
                     be.DiffuseColor = ModelColor;
                     be.AmbientLightColor = new Vector3(0.68f, 0.68f, 0.68f);

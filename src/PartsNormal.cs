@@ -569,8 +569,8 @@ namespace Ninja360
 
         public override void Draw2()
         {
-            // Draws the mesh with every texture replaced by the Icon texture. It only restores the
-            // original textures when the stage's IsUseIcon is set.
+            // Draws the mesh with every texture replaced by the Icon texture, then restores the
+            // original textures.
             Model myModel = ModelManage.GetObject().GetModel(UseModel);
 
             Matrix[] transforms = new Matrix[myModel.Bones.Count];
@@ -590,7 +590,7 @@ namespace Ninja360
                     myEffect.LightingEnabled = true; // ライティングの有無
                     myEffect.EnableDefaultLighting();
                     myEffect.PreferPerPixelLighting = true;
-                    myEffect.World = ComputeMatrix();
+                    myEffect.World = transforms[mesh.ParentBone.Index] * ComputeMatrix();
                     // Items and spiked parts keep their own textures; every other part draws with
                     // the Icon texture.
                     if (!IsItem&&!IsOut)
@@ -621,20 +621,17 @@ namespace Ninja360
 
                 mesh.Draw();
                 
-                if (Stage.GetInstance().IsUseIcon)
+                // The index is reset so the textures go back to the same effects, in the same
+                // order they were saved.
+                i = 0;
+                if (!IsItem&&!IsOut)
                 {
-                    // The index is reset so the textures go back to the same effects, in the same
-                    // order they were saved.
-                    i = 0;
-                    if (!IsItem&&!IsOut)
+                    foreach (Effect effect in mesh.Effects)
                     {
-                        foreach (Effect effect in mesh.Effects)
-                        {
-                            //何を描画するかを設定する。
-                            BasicEffect myEffect = (BasicEffect)effect;
-                            myEffect.Texture = texBuff[i];
-                            i++;
-                        }
+                        //何を描画するかを設定する。
+                        BasicEffect myEffect = (BasicEffect)effect;
+                        myEffect.Texture = texBuff[i];
+                        i++;
                     }
                 }
             }

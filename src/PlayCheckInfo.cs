@@ -124,7 +124,7 @@ namespace Ninja360
                 numGold[0].Width = 1;
             }
 
-            num = silver / 10;
+            num = silver / 10 % 10;
             if (num > 0)
             {
                 numGold[1].StartX = num * 64;
@@ -151,7 +151,7 @@ namespace Ninja360
                 numSilver[0].Width = 1;
             }
 
-            num = bronze / 10;
+            num = bronze / 10 % 10;
             if (num > 0)
             {
                 numSilver[1].StartX = num * 64;
@@ -177,7 +177,7 @@ namespace Ninja360
                 numBronze[0].Width = 1;
             }
 
-            num = limit / 10;
+            num = limit / 10 % 10;
             if (num > 0)
             {
                 numBronze[1].StartX = num * 64;

@@ -92,8 +92,7 @@ namespace Ninja360
             model.Position = stage.GetRestartPosition();
             model.Rotation = Vector3.Zero;
             chara.Rotation = model.Rotation;
-            // Unlike Update, the character's position is not copied from the model first, so the
-            // offset is taken off its previous position.
+            chara.Position = model.Position;
             chara.Position -= Vector3.Transform(Vector3.Up, Matrix.CreateRotationZ(MathHelper.ToRadians(model.RotZ))) * 25;
             chara.Reset();
         }

@@ -19,14 +19,12 @@ namespace Ninja360
 
         /// <summary>
         /// Draws every mesh with fixed dim grey lighting and this object's alpha, using the world
-        /// matrix passed in, ignoring bone transforms.
+        /// matrix passed in after each mesh's bone transform.
         /// </summary>
         public override void Rendering(Microsoft.Xna.Framework.Matrix _matWorld)
         {
             Model model = ModelManage.GetObject().GetModel(this.UseModel);
 
-            // These bone transforms are filled in but never used below; every mesh uses _matWorld
-            // alone.
             Matrix[] transforms = new Matrix[model.Bones.Count];
             // 僉儍儔娭學傪渃傪傓愝掕傪峴偆乮僕儎儕側傜僋僕儍儔娭學傪尒傠増傗傢傠偒乯
             model.CopyAbsoluteBoneTransformsTo(transforms);
@@ -41,7 +39,7 @@ namespace Ninja360
                     effect.EnableDefaultLighting();
                     effect.PreferPerPixelLighting = true;
 
-                    effect.World = _matWorld;
+                    effect.World = transforms[mesh.ParentBone.Index] * _matWorld;
 
                     // 楍嫲弍朄偺愝掕
                     effect.DiffuseColor = new Vector3(0.35f, 0.35f, 0.35f);

@@ -213,7 +213,7 @@ namespace Ninja360
                 downArrow.SclY = 0.8f;
 
                 // 記録
-                bestRecordWord = new MyTexture2D(TextureName.Word, 0, 385, 256, 64);
+                bestRecordWord = new MyTexture2D(TextureName.Word, 0, 384, 256, 64);
                 bestRecordWord.PosX = 750;
                 bestRecordWord.PosY = 230;
                 targetRecordWord = new MyTexture2D(TextureName.Word, 0, 320, 256, 64);

@@ -1,4 +1,5 @@
 using GamepadHook;
+using Microsoft.Xna.Framework;
 using Ninja360;
 using Xunit;
 
@@ -22,6 +23,9 @@ namespace Tests
             Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.Title, 600));
             GameHost.Push(PadInput.Start);
             Assert.True(GameHost.Until(() => GameHost.Menu == MenuState.StageSelect, 600));
+            // A second pad for the claimed slot leaves the player's pad as it is.
+            GameHost.Do(() => new MyGamePad(PlayerIndex.One));
+            Assert.Equal(PlayerIndex.One, GameHost.Call(() => MyGamePad.Index));
         }
     }
 }

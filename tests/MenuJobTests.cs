@@ -9,6 +9,7 @@ using GamepadHook;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
 using Ninja360;
 using Xunit;
 using static GamepadHook.VirtualPad;
@@ -188,6 +189,13 @@ namespace Tests
                 Push(PadInput.DPadRight);
                 Assert.Equal(12, Page);
                 Assert.True((bool)Sel("IsPlayOk"));
+                // 600 gives the rows 240, 360 and 480: tens digits 4, 6 and 8.
+                int[] tens = Call(() =>
+                {
+                    PlayCheckInfo.GetInstance().SetNumber(600);
+                    return new[] { "numGold", "numSilver", "numBronze" }.Select(n => ((MyTexture2D[])Private(PlayCheckInfo.GetInstance(), n))[1].StartX).ToArray();
+                });
+                Assert.Equal(new[] { 256, 384, 512 }, tens);
             });
         }
 
@@ -253,6 +261,18 @@ namespace Tests
                     Assert.Equal(expected, Call(() => (byte)Private(Stage.GetInstance(), "bgType")));
                     Assert.False(Call(() => Stage.GetInstance().IsUseIcon));
                 }
+                // An icon draw with the icon mode off puts the part's own texture back.
+                Assert.True(Call(() =>
+                {
+                    PartsBase part = ((List<PartsBase>)Private(Stage.GetInstance(), "objList")).First(p => p is PartsNormal && !p.IsItem && !p.IsOut);
+                    BasicEffect effect = (BasicEffect)ModelManage.GetObject().GetModel(part.UseModel).Meshes[0].Effects[0];
+                    Texture2D before = effect.Texture, own = TextureManage.GetInstance().GetTexture(TextureName.Leaf);
+                    effect.Texture = own;
+                    part.Draw2();
+                    bool kept = effect.Texture == own;
+                    effect.Texture = before;
+                    return kept;
+                }));
             }
             finally
             {

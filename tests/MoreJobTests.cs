@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using GamepadHook;
 using Microsoft.Xna.Framework.Audio;
 using Ninja360;
@@ -290,6 +291,21 @@ namespace Tests
                 Assert.True(GameHost.Until(() => More.DrawQueue().Contains(one), 3));
                 Assert.True(GameHost.Until(() => !list.Contains(one) || !look.Equals(Tuple.Create(one.Position, GameHost.Private(one, "useTexture"))), 120));
             }
+            // With no camera a billboard faces the fixed fallback view.
+            GameHost.Do(() =>
+            {
+                FieldInfo camera = typeof(Camera).GetField("camera", BindingFlags.NonPublic | BindingFlags.Static);
+                object kept = camera.GetValue(null);
+                camera.SetValue(null, null);
+                try
+                {
+                    new Billboard(TextureName.Leaf).Rendering();
+                }
+                finally
+                {
+                    camera.SetValue(null, kept);
+                }
+            });
             GameHost.ToSelect();
         }
 

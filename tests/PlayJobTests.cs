@@ -61,6 +61,25 @@ namespace Tests
             VirtualPad.SetStick(PadSide.Left, 0, -1);
             Assert.True(GameHost.Until(() => Run.Speed == -10f, 10));
             Assert.True(GameHost.Until(() => Run.Af.IsLanding && Run.Playing("land"), 60));
+
+            // A clip changed to, after a sub-range or from an end callback, starts from its own start.
+            GameHost.Do(() =>
+            {
+                var anima = new MyAnimaControl();
+                anima.Initialize(GameHost.Game, ModelManage.GetObject().GetModel(ModelName.Chara));
+                var first = anima.GetAnimationController(GameHost.Game, 0);
+                var next = anima.GetAnimationController(GameHost.Game, 0);
+                anima.ChangeAnimation(first);
+                anima.SetAnimationUseTime(1000, 2000);
+                next.IsLooping = true;
+                anima.ChangeAnimation(next);
+                anima.SetElapsedTime(next.Duration + 100);
+                Assert.Equal(0, next.ElapsedTime);
+                anima.ChangeAnimation(first);
+                anima.SetEndAnimaFunc(a => a.ChangeAnimation(next));
+                anima.SetElapsedTime(first.Duration + 100);
+                Assert.Equal(0, next.ElapsedTime);
+            });
         }
 
         [Fact]
