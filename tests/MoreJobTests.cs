@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using GamepadHook;
 using Microsoft.Xna.Framework.Audio;
 using Ninja360;
@@ -294,7 +293,7 @@ namespace Tests
             // With no camera a billboard faces the fixed fallback view.
             GameHost.Do(() =>
             {
-                FieldInfo camera = typeof(Camera).GetField("camera", BindingFlags.NonPublic | BindingFlags.Static);
+                var camera = typeof(Camera).GetField("camera", Any);
                 object kept = camera.GetValue(null);
                 camera.SetValue(null, null);
                 try
