@@ -513,7 +513,7 @@ namespace Ninja360
 
 
             // 足場の法線との角度差
-            float asd = 0.0f;
+            float underAngle = 0.0f;
 
             if( hit != null )
             {
@@ -652,20 +652,20 @@ namespace Ninja360
                     hitNormalVector.Normalize();
 
                     // 角度差算出し差
-                    asd = (float)Math.Acos( Vector2.Dot( nowUpVector,hitNormalVector ) );
+                    underAngle = (float)Math.Acos( Vector2.Dot( nowUpVector,hitNormalVector ) );
 
-                    if( float.IsNaN( asd ) )
+                    if( float.IsNaN( underAngle ) )
                     {
                         // 100 degrees stands for "unknown". It is above 90, so the ceiling check
                         // later treats the surface as non-floor.
-                        asd = 100.0f;
+                        underAngle = 100.0f;
                     }
                     else
                     {
-                        asd = MathHelper.ToDegrees( asd );
+                        underAngle = MathHelper.ToDegrees( underAngle );
                     }
 
-                    // A hit further than 30 units away means the character is airborne, but asd is
+                    // A hit further than 30 units away means the character is airborne, but underAngle is
                     // kept for the head-bump check below.
                     IsLanding = false;
 
@@ -690,7 +690,7 @@ namespace Ninja360
             ////////////////////////////////
             // 横方向の判定部分　        //
             ////////////////////////////////
-            bool asdIsWall = false;
+            bool isMiss = false;
 
             // 右方向のとき
             hitNormal = Vector3.Up;
@@ -701,7 +701,7 @@ namespace Ninja360
             Vector3 newRightVector = Vector3.Transform( Vector3.Right, Matrix.CreateRotationZ( MathHelper.ToRadians( slope.GetAngle() ) ) );
 
 
-            hit = Stage.GetInstance().HitCheck( pos, newRightVector, out hitNormal, out asdIsWall );
+            hit = Stage.GetInstance().HitCheck( pos, newRightVector, out hitNormal, out isMiss );
 
 
             if( hit != null )
@@ -712,7 +712,7 @@ namespace Ninja360
                 {
 
 
-                    if( asdIsWall )
+                    if( isMiss )
                     {
                         // 穴の判定
                         IsRestart = true;
@@ -861,12 +861,12 @@ namespace Ninja360
 
             // 左方向の壁判定（差分は右方向と同じ）
             hitNormal = Vector3.Up;
-            asdIsWall = false;
+            isMiss = false;
 
 
 
 
-            hit = Stage.GetInstance().HitCheck( pos,-newRightVector,out hitNormal,out asdIsWall );
+            hit = Stage.GetInstance().HitCheck( pos,-newRightVector,out hitNormal,out isMiss );
 
             if( hit != null )
             {
@@ -875,7 +875,7 @@ namespace Ninja360
 
 
 
-                    if( asdIsWall )
+                    if( isMiss )
                     {
                         // 穴の判定
                         IsRestart = true;
@@ -1023,7 +1023,7 @@ namespace Ninja360
 
             hitNormal = Vector3.Up;
 
-            hit = Stage.GetInstance().HitCheck( pos, upVector, out hitNormal, out asdIsWall );
+            hit = Stage.GetInstance().HitCheck( pos, upVector, out hitNormal, out isMiss );
 
             if( hit != null )
             {
@@ -1031,7 +1031,7 @@ namespace Ninja360
                 // below.
                 if( hit < 35.0f )
                 {
-                    if( asdIsWall )
+                    if( isMiss )
                     {
                         // 穴の判定
                         IsRestart = true;
@@ -1072,7 +1072,7 @@ namespace Ninja360
                         Vector3 newPos = pos;
 
                         // 頭打ったとき
-                        if( asd < 90.0f )
+                        if( underAngle < 90.0f )
                         {
                             newPos -= ( upVector * ( ( 35.0f - hit.Value ) ) );
                             pos = newPos;
