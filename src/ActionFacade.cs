@@ -733,20 +733,20 @@ namespace Ninja360
 
 
 
-                    Vector2 absasd = new Vector2( hitNormal.X, hitNormal.Y );
-                    absasd.Normalize();
+                    Vector2 hitNormalVector = new Vector2( hitNormal.X, hitNormal.Y );
+                    hitNormalVector.Normalize();
 
 
 
 
-                    Vector2 aaa = Vector2.Zero;
+                    Vector2 awayFromWall = Vector2.Zero;
                     // The wall counts only if its normal faces against the probe direction, which
                     // means a facing angle under 90 degrees.
-                    aaa.X = -rightVector.X;
-                    aaa.Y = -rightVector.Y;
+                    awayFromWall.X = -rightVector.X;
+                    awayFromWall.Y = -rightVector.Y;
 
                     // 角度差算出し差
-                    float shakakuYoko = (float)Math.Acos( Vector2.Dot( aaa,absasd ) );
+                    float shakakuYoko = (float)Math.Acos( Vector2.Dot( awayFromWall,hitNormalVector ) );
 
                     if( float.IsNaN( shakakuYoko ) )
                     {
@@ -897,21 +897,21 @@ namespace Ninja360
 
 
 
-                    Vector2 absasd = new Vector2( hitNormal.X, hitNormal.Y );
-                    absasd.Normalize();
+                    Vector2 hitNormalVector = new Vector2( hitNormal.X, hitNormal.Y );
+                    hitNormalVector.Normalize();
 
 
 
 
-                    Vector2 aaa = Vector2.Zero;
-                    aaa.X = rightVector.X;
-                    aaa.Y = rightVector.Y;
+                    Vector2 awayFromWall = Vector2.Zero;
+                    awayFromWall.X = rightVector.X;
+                    awayFromWall.Y = rightVector.Y;
 
 
 
 
                     // 角度差算出し差
-                    float shakakuYoko = (float)Math.Acos( Vector2.Dot( aaa,absasd ) );
+                    float shakakuYoko = (float)Math.Acos( Vector2.Dot( awayFromWall,hitNormalVector ) );
 
                     if( float.IsNaN( shakakuYoko ) )
                     {
@@ -1050,14 +1050,14 @@ namespace Ninja360
                     }
 
 
-                    Vector2 absasd = new Vector2( upVector.X, upVector.Y );
-                    Vector2 absasd2 = new Vector2( hitNormal.X, hitNormal.Y );
-                    absasd.Normalize();
-                    absasd2.Normalize();
+                    Vector2 nowUpVector = new Vector2( upVector.X, upVector.Y );
+                    Vector2 hitNormalVector = new Vector2( hitNormal.X, hitNormal.Y );
+                    nowUpVector.Normalize();
+                    hitNormalVector.Normalize();
 
 
                     // 角度差算出し差
-                    float shakakuYoko = MathHelper.ToDegrees( (float)Math.Acos( Vector2.Dot( absasd,absasd2 ) ) );
+                    float shakakuYoko = MathHelper.ToDegrees( (float)Math.Acos( Vector2.Dot( nowUpVector,hitNormalVector ) ) );
 
                     if( float.IsNaN( shakakuYoko ) )
                     {
