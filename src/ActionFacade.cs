@@ -828,19 +828,19 @@ namespace Ninja360
 
                                 pos += jumpSpeed * upVector;
 
-                                float aaaaaaaaa = stick.X;
+                                float kickStickX = stick.X;
 
                                 // The kick always pushes away from the wall. Stick toward the wall
                                 // is ignored, while stick away adds up to 2, for a speed between
                                 // -5 and -3 (magnitude 5 to 7 away from the wall).
-                                if( aaaaaaaaa < -0.2f )
+                                if( kickStickX < -0.2f )
                                 {
-                                    aaaaaaaaa = 0.0f;
+                                    kickStickX = 0.0f;
                                 }
 
                                 // moveSpeed keeps this value on later frames, so the kick carries
                                 // on sideways until the usual acceleration or damping changes it.
-                                moveSpeed = -WallKickSpeed + ( aaaaaaaaa * 2.0f );
+                                moveSpeed = -WallKickSpeed + ( kickStickX * 2.0f );
 
                                 jumpTime = 0;
                                 pos += moveSpeed * newRightVector;
@@ -984,16 +984,16 @@ namespace Ninja360
 
                                 pos += jumpSpeed * upVector;
 
-                                float aaaaaaaaa = stick.X;
+                                float kickStickX = stick.X;
 
-                                if( aaaaaaaaa > 0.2f )
+                                if( kickStickX > 0.2f )
                                 {
-                                    aaaaaaaaa = 0.0f;
+                                    kickStickX = 0.0f;
                                 }
 
                                 // A mirrored kick: speed is +5, plus up to -2 if the stick points
                                 // away from the wall, giving a range of 3 to 5 to the right.
-                                moveSpeed = WallKickSpeed + ( aaaaaaaaa * 2.0f );
+                                moveSpeed = WallKickSpeed + ( kickStickX * 2.0f );
 
                                 jumpTime = 0;
                                 pos += moveSpeed * newRightVector;
