@@ -133,12 +133,12 @@ namespace Ninja360
             Vector3.Subtract(ref vertex3, ref vertex1, out edge2);
 
             // ３角形（１面）の辺ベクトルと、レイのベクトルとの外積。
-            Vector3 normal;
-            Vector3.Cross(ref ray.Direction, ref edge2, out normal);
+            Vector3 directionCrossEdge2;
+            Vector3.Cross(ref ray.Direction, ref edge2, out directionCrossEdge2);
 
             // 上記２つのベクトルの内積を取る。
             float determinant;
-            Vector3.Dot(ref edge1, ref normal, out determinant);
+            Vector3.Dot(ref edge1, ref directionCrossEdge2, out determinant);
 
             // 内積が０に近いとき、レイが１面に並行であり、衝突していない。
             if (determinant > -float.Epsilon && determinant < float.Epsilon)
@@ -155,7 +155,7 @@ namespace Ninja360
 
             // 座標と３角形（１面）の頂点との距離。
             float triangleU;
-            Vector3.Dot(ref distance, ref normal, out triangleU);
+            Vector3.Dot(ref distance, ref directionCrossEdge2, out triangleU);
             triangleU *= inverse; // 割合として出力。
 
             // この時点で交差がなかったらnullを返す。
@@ -166,12 +166,12 @@ namespace Ninja360
             }
 
             // レイの始点と距離ベクトルの外積。
-            Vector3 distanceModel;
-            Vector3.Cross(ref distance, ref edge1, out distanceModel);
+            Vector3 distanceCrossEdge1;
+            Vector3.Cross(ref distance, ref edge1, out distanceCrossEdge1);
 
             // 衝突判定の真偽値として、割合を求める。
             float triangleV;
-            Vector3.Dot(ref ray.Direction, ref distanceModel, out triangleV);
+            Vector3.Dot(ref ray.Direction, ref distanceCrossEdge1, out triangleV);
             triangleV *= inverse;
 
             // この時点で交差がなかったらnullを返す。
@@ -183,7 +183,7 @@ namespace Ninja360
 
             // レイの距離ベクトルと距離ベクトルの外積の長さ。
             float rayDist;
-            Vector3.Dot(ref edge2, ref distanceModel, out rayDist);
+            Vector3.Dot(ref edge2, ref distanceCrossEdge1, out rayDist);
             rayDist *= inverse;
 
             // この時点で交差がなかったらnullを返す。
