@@ -991,7 +991,7 @@ namespace Ninja360
             {
                 // Technique stages are laid out consecutively from Technique01, so tecStage 1..5
                 // maps to Technique01..Technique01+4.
-                Stage.GetInstance().CreateStage((StageID)(StageID.Technique1 + tecStage - 1));
+                Stage.GetInstance().CreateStage(StageID.Technique1 + tecStage - 1);
                 bButton.Alpha = 0;
                 example.Alpha = 0;
             }
