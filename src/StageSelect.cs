@@ -989,8 +989,8 @@ namespace Ninja360
             }
             else if (stage == 1)
             {
-                // Technique stages are laid out consecutively from Technique01, so tecStage 1..5
-                // maps to Technique01..Technique01+4.
+                // Technique stages are laid out consecutively from Technique1, so tecStage 1..5
+                // maps to Technique1..Technique1+4.
                 Stage.GetInstance().CreateStage(StageID.Technique1 + tecStage - 1);
                 bButton.Alpha = 0;
                 example.Alpha = 0;
