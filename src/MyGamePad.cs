@@ -35,8 +35,8 @@ namespace Ninja360
         float vibrationTime;
 
         byte keepFlag;
-        byte entFlag;
-        byte nFlag;
+        byte inputFlag;
+        byte enterFlag;
 
         /// <summary>
         /// Repeat timing in Update calls: a direction held past StartTime (20) calls sets IsKeep
@@ -107,8 +107,8 @@ namespace Ninja360
             vibrationTime = 0;
 
             keepFlag = 0;
-            entFlag = 0;
-            nFlag = 0;
+            inputFlag = 0;
+            enterFlag = 0;
 
             for (int i = 0; i < 8; i++)
             {
@@ -866,7 +866,7 @@ namespace Ninja360
         }
 
         /// <summary>
-        /// entFlag holds the repeat pulses, with the same bit layout as keepFlag; in the names R,
+        /// inputFlag holds the repeat pulses, with the same bit layout as keepFlag; in the names R,
         /// L, U, D are right, left, up, down.
         /// </summary>
         public bool IsInputLSR
@@ -875,17 +875,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 1);
+                    Flag.FlagOn(ref inputFlag, 1);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 1);
+                    Flag.FlagOff(ref inputFlag, 1);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 1);
+                return Flag.GetFlag(inputFlag, 1);
             }
         }
         public bool IsInputLSL
@@ -894,17 +894,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 2);
+                    Flag.FlagOn(ref inputFlag, 2);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 2);
+                    Flag.FlagOff(ref inputFlag, 2);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 2);
+                return Flag.GetFlag(inputFlag, 2);
             }
         }
         public bool IsInputLSU
@@ -913,17 +913,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 4);
+                    Flag.FlagOn(ref inputFlag, 4);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 4);
+                    Flag.FlagOff(ref inputFlag, 4);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 4);
+                return Flag.GetFlag(inputFlag, 4);
             }
         }
         public bool IsInputLSD
@@ -932,17 +932,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 8);
+                    Flag.FlagOn(ref inputFlag, 8);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 8);
+                    Flag.FlagOff(ref inputFlag, 8);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 8);
+                return Flag.GetFlag(inputFlag, 8);
             }
         }
         public bool IsInputRSR
@@ -951,17 +951,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 16);
+                    Flag.FlagOn(ref inputFlag, 16);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 16);
+                    Flag.FlagOff(ref inputFlag, 16);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 16);
+                return Flag.GetFlag(inputFlag, 16);
             }
         }
         public bool IsInputRSL
@@ -970,17 +970,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 32);
+                    Flag.FlagOn(ref inputFlag, 32);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 32);
+                    Flag.FlagOff(ref inputFlag, 32);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 32);
+                return Flag.GetFlag(inputFlag, 32);
             }
         }
         public bool IsInputRSU
@@ -989,17 +989,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 64);
+                    Flag.FlagOn(ref inputFlag, 64);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 64);
+                    Flag.FlagOff(ref inputFlag, 64);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 64);
+                return Flag.GetFlag(inputFlag, 64);
             }
         }
         public bool IsInputRSD
@@ -1008,22 +1008,22 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref entFlag, 128);
+                    Flag.FlagOn(ref inputFlag, 128);
                 }
                 else
                 {
-                    Flag.FlagOff(ref entFlag, 128);
+                    Flag.FlagOff(ref inputFlag, 128);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(entFlag, 128);
+                return Flag.GetFlag(inputFlag, 128);
             }
         }
 
         /// <summary>
-        /// nFlag holds the first-frame edges, with the same bit layout as keepFlag.
+        /// enterFlag holds the first-frame edges, with the same bit layout as keepFlag.
         /// </summary>
         public bool IsEnterLSR
         {
@@ -1031,17 +1031,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 1);
+                    Flag.FlagOn(ref enterFlag, 1);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 1);
+                    Flag.FlagOff(ref enterFlag, 1);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 1);
+                return Flag.GetFlag(enterFlag, 1);
             }
         }
         public bool IsEnterLSL
@@ -1050,17 +1050,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 2);
+                    Flag.FlagOn(ref enterFlag, 2);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 2);
+                    Flag.FlagOff(ref enterFlag, 2);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 2);
+                return Flag.GetFlag(enterFlag, 2);
             }
         }
         public bool IsEnterLSU
@@ -1069,17 +1069,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 4);
+                    Flag.FlagOn(ref enterFlag, 4);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 4);
+                    Flag.FlagOff(ref enterFlag, 4);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 4);
+                return Flag.GetFlag(enterFlag, 4);
             }
         }
         public bool IsEnterLSD
@@ -1088,17 +1088,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 8);
+                    Flag.FlagOn(ref enterFlag, 8);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 8);
+                    Flag.FlagOff(ref enterFlag, 8);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 8);
+                return Flag.GetFlag(enterFlag, 8);
             }
         }
         public bool IsEnterRSR
@@ -1107,17 +1107,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 16);
+                    Flag.FlagOn(ref enterFlag, 16);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 16);
+                    Flag.FlagOff(ref enterFlag, 16);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 16);
+                return Flag.GetFlag(enterFlag, 16);
             }
         }
         public bool IsEnterRSL
@@ -1126,17 +1126,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 32);
+                    Flag.FlagOn(ref enterFlag, 32);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 32);
+                    Flag.FlagOff(ref enterFlag, 32);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 32);
+                return Flag.GetFlag(enterFlag, 32);
             }
         }
         public bool IsEnterRSU
@@ -1145,17 +1145,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 64);
+                    Flag.FlagOn(ref enterFlag, 64);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 64);
+                    Flag.FlagOff(ref enterFlag, 64);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 64);
+                return Flag.GetFlag(enterFlag, 64);
             }
         }
         public bool IsEnterRSD
@@ -1164,17 +1164,17 @@ namespace Ninja360
             {
                 if (value)
                 {
-                    Flag.FlagOn(ref nFlag, 128);
+                    Flag.FlagOn(ref enterFlag, 128);
                 }
                 else
                 {
-                    Flag.FlagOff(ref nFlag, 128);
+                    Flag.FlagOff(ref enterFlag, 128);
                 }
             }
 
             get
             {
-                return Flag.GetFlag(nFlag, 128);
+                return Flag.GetFlag(enterFlag, 128);
             }
         }
     }
