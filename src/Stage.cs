@@ -295,7 +295,7 @@ namespace Ninja360
         public void AddParts(int _id,int _posx,int _posy,int _sclx,int _scly,int _rot,int _a,int _speed)
         {
             // アイテム
-            if (_id == 77)
+            if (_id == (int)PartsNormalID.Item1)
             {
                 // Every coin raises the stage count, the timer count and the hint list. SubItem
                 // must undo each of these, or the stage never reaches its clear condition.
@@ -310,7 +310,7 @@ namespace Ninja360
                 this.hint.AddKoban(new Vector3(_posx, _posy, 0));
             }
             // エンド
-            else if (_id == 86)
+            else if (_id == (int)PartsNormalID.CheckPoint)
             {
                 // Only one checkpoint is stored. If a stage adds several, the last one added wins.
                 this.cpPos.X = _posx;
