@@ -493,7 +493,7 @@ namespace Ninja360
             _n = Vector3.Up;
             _pb = null;
 
-            float? a = null;
+            float? range = null;
             // 10000 is the "no hit" distance, returned when nothing is closer. Callers get 10000
             // rather than null on a miss.
             float? minrange = 10000;
@@ -510,11 +510,11 @@ namespace Ninja360
                         // その他いろんな種類になったら処理を足す
                         default:
                             // モデルの全メッシュの当り判定を取る
-                            a = MyRay.GetIsHitRay(_pos, _dir, out n, objList[i].ComputeMatrix(), objList[i].RotZ, objList[i].CollisionModel);
+                            range = MyRay.GetIsHitRay(_pos, _dir, out n, objList[i].ComputeMatrix(), objList[i].RotZ, objList[i].CollisionModel);
                             // 当たっており、最短距離なら登録
-                            if (a != null && minrange.Value > a.Value)
+                            if (range != null && minrange.Value > range.Value)
                             {
-                                minrange = a;
+                                minrange = range;
                                 _n = n;
                                 _pb = objList[i];
                             }
@@ -543,7 +543,7 @@ namespace Ninja360
             _n = Vector3.Up;
 
             PartsBase pb = null;
-            float? a = null;
+            float? range = null;
             float? minrange = 10000;
             Vector3 n;
             // リスト数だけチェック
@@ -558,11 +558,11 @@ namespace Ninja360
                         // その他いろんな種類になったら処理を足す
                         default:
                             // モデルの全メッシュの当り判定を取る
-                            a = MyRay.GetIsHitRay(_pos, _dir, out n, objList[i].ComputeMatrix(), objList[i].RotZ, objList[i].CollisionModel);
+                            range = MyRay.GetIsHitRay(_pos, _dir, out n, objList[i].ComputeMatrix(), objList[i].RotZ, objList[i].CollisionModel);
                             // 当たっており、最短距離なら登録
-                            if (a != null && minrange.Value > a.Value)
+                            if (range != null && minrange.Value > range.Value)
                             {
-                                minrange = a;
+                                minrange = range;
                                 _n = n;
                                 pb = objList[i];
                             }
