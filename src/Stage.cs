@@ -290,9 +290,9 @@ namespace Ninja360
         /// <param name="_sclx">拡大率のx(/100で使う)初期100 = 1倍</param>
         /// <param name="_scly">拡大率のy(/100で使う)初期100 = 1倍</param>
         /// <param name="_rot">回転値</param>
-        /// <param name="_a">オブジェクトのアクション(PartsActionType参照)</param>
+        /// <param name="_action">オブジェクトのアクション(PartsActionType参照)</param>
         /// <param name="_speed">速度(peed/100) 速いほど進むので100以上でスロー</param>
-        public void AddParts(int _id,int _posx,int _posy,int _sclx,int _scly,int _rot,int _a,int _speed)
+        public void AddParts(int _id,int _posx,int _posy,int _sclx,int _scly,int _rot,int _action,int _speed)
         {
             // アイテム
             if (_id == (int)PartsNormalID.Item1)
@@ -319,7 +319,7 @@ namespace Ninja360
                 this.cpRot = _rot;
 
                 PartsBase pb = new CheckPoint();
-                pb.Setting(new Vector3(_posx, _posy, 0), new Vector3(0, 0, _rot), new Vector3(_sclx * 0.01f, _scly * 0.01f, 0.1f), (PartsActionType)_a, _speed);
+                pb.Setting(new Vector3(_posx, _posy, 0), new Vector3(0, 0, _rot), new Vector3(_sclx * 0.01f, _scly * 0.01f, 0.1f), (PartsActionType)_action, _speed);
                 objList.Add(pb);
             }
             else
@@ -327,7 +327,7 @@ namespace Ninja360
                 // Any other id is cast straight to PartsNormalID, so the stage data must use valid
                 // values.
                 PartsBase pb = new PartsNormal((PartsNormalID)_id);
-                pb.Setting(new Vector3(_posx, _posy, 0), new Vector3(0, 0, _rot), new Vector3(_sclx * 0.01f, _scly * 0.01f, 0.1f), (PartsActionType)_a, _speed);
+                pb.Setting(new Vector3(_posx, _posy, 0), new Vector3(0, 0, _rot), new Vector3(_sclx * 0.01f, _scly * 0.01f, 0.1f), (PartsActionType)_action, _speed);
                 objList.Add(pb);
             }
 
