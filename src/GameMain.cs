@@ -158,9 +158,9 @@ namespace Ninja360
 					case State.Title:
 						// Menu result: 1 starts the countdown, 3 starts the tutorial, anything
 						// else keeps the title screen animating.
-						int n = menuFacade.Update(pad);
+						int titleResult = menuFacade.Update(pad);
 
-                        if (n == 1)
+                        if (titleResult == 1)
 						{
 							gameState.SetState(State.CountDown);
 							CountDown.GetInstance().Reset();
@@ -170,7 +170,7 @@ namespace Ninja360
 							// for the frame of the switch.
 							return false;
 						}
-                        else if (n == 3)
+                        else if (titleResult == 3)
 						{
 							gameState.SetState(State.Tutorial);
 							isNext = false;
@@ -187,11 +187,11 @@ namespace Ninja360
 						break;
 					case State.CountDown:
 						ChangeInfo();
-						int m = menuFacade.Update(pad);
+						int countDownResult = menuFacade.Update(pad);
 
 						// A result of 2 means the countdown finished; timers, ghost and input
 						// recording all restart together so they share a starting frame.
-						if (m == 2)
+						if (countDownResult == 2)
 						{
 							gameState.SetState(State.Game);
 							sTime.Reset();
@@ -280,12 +280,12 @@ namespace Ninja360
 						stage.Update();
 						break;
 					case State.Pause:
-						int n2 = menuFacade.Update(pad);
+						int pauseResult = menuFacade.Update(pad);
 						ChangeInfo();
 
 						// Menu result 1 resumes play, returning to the tutorial or game depending
 						// on the selected stage.
-						if (n2 == 1)
+						if (pauseResult == 1)
 						{
 							if (StageSelect.GetInstance().IsTutorial)
 							{
@@ -298,7 +298,7 @@ namespace Ninja360
 								menuFacade.SetState(MenuState.Game);
 							}
 						}
-						else if (n2 == 2)//リトライ
+						else if (pauseResult == 2)//リトライ
 						{
 							// In the tutorial retry only touches replay speed; the leaf retry
 							// animation is started only outside it.
@@ -313,7 +313,7 @@ namespace Ninja360
 								ResetGameSpeed();
 							}
 						}
-						else if (n2 == 3)//セレクトに
+						else if (pauseResult == 3)//セレクトに
 						{
 							// Tutorial, technique and replay runs leave through a different leaf
 							// animation from ordinary stages, but all pass through the Miss state.
