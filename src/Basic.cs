@@ -96,9 +96,9 @@ namespace Ninja360
                         gameObject[sort] = gameObject[sort2];
                         gameObject[sort2] = obj;
 
-                        float pas = distance[sort];             // tmpにdt[sort]を保存
+                        float tmp = distance[sort];             // tmpにdt[sort]を保存
                         distance[sort] = distance[sort2];       // dt[sort+1]をdt[sort]に代入
-                        distance[sort2] = pas;                  // tmpをdt[sort+1]に代入
+                        distance[sort2] = tmp;                  // tmpをdt[sort+1]に代入
                     }
                 }
             }
