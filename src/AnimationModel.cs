@@ -58,7 +58,7 @@ namespace Ninja360
         {
             model = ModelManage.GetObject().GetModel((ModelName)this.modelNumber);
 
-            Effect effect2 = EffectManage.GetObject().GetEffect(EffectName.Skin);
+            Effect skinEffect = EffectManage.GetObject().GetEffect(EffectName.Skin);
             BasicPaletteEffect oldEffect;
             Effect newEffect;
 
@@ -72,7 +72,7 @@ namespace Ninja360
                     if (mmp.Effect is BasicPaletteEffect)
                     {
                         oldEffect = (BasicPaletteEffect)mmp.Effect;
-                        newEffect = effect2.Clone();
+                        newEffect = skinEffect.Clone();
                         newEffect.Parameters["BasicTexture"].SetValue(oldEffect.Texture);
                         mmp.Effect = newEffect;
                         if (!model.Meshes.Any(m => m.MeshParts.Any(p => p.Effect == oldEffect)))
