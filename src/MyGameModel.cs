@@ -633,9 +633,9 @@ namespace Ninja360
         ClearState()
         {
             // 各ステージのクリア評価を全ステージなしで初期化 
-            clear = new byte[99];
+            clear = new byte[(int)StageID.StageNum];
             // 4 stands for "not cleared". Ranks go in as bytes with no range check.
-            for (int num = 0; num < 99; num++)
+            for (int num = 0; num < (int)StageID.StageNum; num++)
             {
                 clear[num] = 4;
             }
@@ -646,7 +646,7 @@ namespace Ninja360
         {
             // IDs outside 0..98 are ignored when set. On get they return 0, which is a different
             // value from the "not cleared" 4.
-            if (_id >= 0 && (int)_id < 99)
+            if (_id >= 0 && (int)_id < (int)StageID.StageNum)
             {
                 clear[(int)_id] = _rank;
             }
@@ -655,7 +655,7 @@ namespace Ninja360
         // getter
         public byte GetClearState(StageID _id)
         {
-            if (_id >= 0 && (int)_id < 99)
+            if (_id >= 0 && (int)_id < (int)StageID.StageNum)
             {
                 return clear[(int)_id];
             }
