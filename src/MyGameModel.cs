@@ -637,7 +637,7 @@ namespace Ninja360
             // 4 stands for "not cleared". Ranks go in as bytes with no range check.
             for (int num = 0; num < (int)StageID.StageNum; num++)
             {
-                clear[num] = 4;
+                clear[num] = (byte)ClearRank.NoClear;
             }
         }
 
