@@ -346,8 +346,7 @@ namespace Ninja360
             // 透明ならば、半透明リストに登録
             if (Alpha < 1)
             {
-                Basic object3D = Basic.GetObject();
-                object3D.SetDrawObjectData(this);
+                Basic.GetObject().SetDrawObjectData(this);
             }
             // 不透明ならば即描画
             else
