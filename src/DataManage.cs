@@ -131,9 +131,9 @@ namespace Ninja360 {
                 return false;
             }
             FileStream fs = File.OpenRead(_fileName);
-            BinaryReader bw = new BinaryReader(fs);
-            string load = bw.ReadString();
-            bw.Close();
+            BinaryReader br = new BinaryReader(fs);
+            string load = br.ReadString();
+            br.Close();
             fs.Close();
 
             ClearTimeManage manage = ClearTimeManage.GetInstance();
@@ -151,9 +151,9 @@ namespace Ninja360 {
                 return false;
             }
             FileStream fs = File.OpenRead(_fileName);
-            BinaryReader bw = new BinaryReader(fs);
-            string load = bw.ReadString();
-            bw.Close();
+            BinaryReader br = new BinaryReader(fs);
+            string load = br.ReadString();
+            br.Close();
             fs.Close();
 
             ClearState state = ClearState.GetInstance();
@@ -185,9 +185,9 @@ namespace Ninja360 {
                     //ファイルを開く
                     FileStream fs = File.OpenRead(_fileName);
                     //文字列読み込み
-                    BinaryReader bw = new BinaryReader(fs);
-                    string load = bw.ReadString();
-                    bw.Close();
+                    BinaryReader br = new BinaryReader(fs);
+                    string load = br.ReadString();
+                    br.Close();
                     fs.Close();
 
                     Ghost playGhost = Ghost.GetInstance();
@@ -250,9 +250,9 @@ namespace Ninja360 {
                     //ファイルを開く
                     FileStream fs = File.OpenRead(_fileName);
                     //文字列読み込み
-                    BinaryReader bw = new BinaryReader(fs);
-                    string load = bw.ReadString();
-                    bw.Close();
+                    BinaryReader br = new BinaryReader(fs);
+                    string load = br.ReadString();
+                    br.Close();
                     fs.Close();
 
                     InputRecord playRec = InputRecord.GetInstance();
