@@ -20,7 +20,7 @@ namespace Ninja360
         private ClearTimeManage()
         {
             // Room for 99 stage ids, and every id cast to int must be below 99.
-            clearTime = new string[99];
+            clearTime = new string[(int)StageID.StageNum];
 
             for (int i = 0; i < clearTime.Length; i++)
             {

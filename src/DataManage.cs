@@ -28,7 +28,7 @@ namespace Ninja360 {
             ClearTimeManage manage = ClearTimeManage.GetInstance();
             // Stages run up to index 98; the file format depends on this count staying in step
             // with LoadFile and LoadClearFile.
-            for (StageID s = StageID.Stage001; (int)s < 99; ++s) {
+            for (StageID s = StageID.Stage001; (int)s < (int)StageID.StageNum; ++s) {
                 sb.Append(manage.GetTime(s));
             }
             //１つのファイルに書き込む割りと普通の方法
@@ -46,7 +46,7 @@ namespace Ninja360 {
             StringBuilder sb = new StringBuilder("");
 
             ClearState state = ClearState.GetInstance();
-            for (StageID s = StageID.Stage001; (int)s < 99; ++s) {
+            for (StageID s = StageID.Stage001; (int)s < (int)StageID.StageNum; ++s) {
                 sb.Append(state.GetClearState(s).ToString());
             }
             //１つのファイルに書き込む割りと普通の方法

@@ -12,7 +12,7 @@ namespace Ninja360 {
                 int priority = 0;
                 int cleared = 0;
                 ClearState state = ClearState.GetInstance();
-                for (StageID s = StageID.Stage001; (int)s < 99; ++s) {
+                for (StageID s = StageID.Stage001; (int)s < (int)StageID.StageNum; ++s) {
                     switch (state.GetClearState(s)) {
                         case 0: { ++rank; ++priority; ++cleared; break; }
                         case 1: { ++priority; ++cleared; break; }
