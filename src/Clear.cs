@@ -224,7 +224,7 @@ namespace Ninja360
                 // its scale restored.
                 if (cloud[i].PosX < 0)
                 {
-                    cloud[i].PosX = 1280 + 230;
+                    cloud[i].PosX = WindowSize.WindowWidth + 230;
                     cloud[i].PosY = Game1.GetObject.Random.Next(320);
                     cloud[i].SclX = 1;
                     cloud[i].SclY = 1;
