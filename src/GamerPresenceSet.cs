@@ -3,23 +3,23 @@ using Microsoft.Xna.Framework.GamerServices;
 namespace Ninja360 {
     class GamerPresenceSet {
         /// <summary>
-        /// Packs clear counts into the presence value: rank*10000 + priority*100 + cleared. E.g. 5,
-        /// 12, 30 gives 51230. State 0 counts in all three, 1 in two, 2 only in cleared.
+        /// Packs clear counts into the presence value: gold*10000 + silver*100 + bronze. E.g. 5,
+        /// 12, 30 gives 51230. State 0 counts in all three, 1 in two, 2 only in bronze.
         /// </summary>
         public static void SetScore() {
             if (Gamer.SignedInGamers[MyGamePad.Index] != null && Gamer.SignedInGamers[MyGamePad.Index].IsSignedInToLive) {
-                int rank = 0;
-                int priority = 0;
-                int cleared = 0;
+                int gold = 0;
+                int silver = 0;
+                int bronze = 0;
                 ClearState state = ClearState.GetInstance();
                 for (StageID s = StageID.Stage001; (int)s < (int)StageID.StageNum; ++s) {
                     switch (state.GetClearState(s)) {
-                        case 0: { ++rank; ++priority; ++cleared; break; }
-                        case 1: { ++priority; ++cleared; break; }
-                        case 2: { ++cleared; break; }
+                        case 0: { ++gold; ++silver; ++bronze; break; }
+                        case 1: { ++silver; ++bronze; break; }
+                        case 2: { ++bronze; break; }
                     }
                 }
-                Gamer.SignedInGamers[MyGamePad.Index].Presence.PresenceValue = rank * 10000 + priority * 100 + cleared;
+                Gamer.SignedInGamers[MyGamePad.Index].Presence.PresenceValue = gold * 10000 + silver * 100 + bronze;
                 Gamer.SignedInGamers[MyGamePad.Index].Presence.PresenceMode = GamerPresenceMode.Multiplayer;
             }
         }
