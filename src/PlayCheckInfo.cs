@@ -101,18 +101,18 @@ namespace Ninja360
         }
 
         /// <summary>
-        /// All three thresholds come from one count. For _num = 20: gold = 4, the top row shows 20
+        /// All three thresholds come from one count. For _num = 20: unit = 4, the top row shows 20
         /// - 12 = 8, the middle row 20 - 8 = 12, and the bottom row 20 - 4 = 16.
         /// </summary>
         public void SetNumber(int _num)
         {
-            int gold = _num / 5;
-            int silver = _num - (gold * 3);
-            int bronze = _num - (gold * 2);
-            int limit = _num - (gold * 1);
+            int unit = _num / 5;
+            int goldNum = _num - (unit * 3);
+            int silverNum = _num - (unit * 2);
+            int bronzeNum = _num - (unit * 1);
 
             // ゴールドの数。
-            int num = silver / 100;
+            int num = goldNum / 100;
             // A zero leading digit is hidden by shrinking it to width 1 instead of drawing a '0'.
             if (num > 0)
             {
@@ -124,7 +124,7 @@ namespace Ninja360
                 numGold[0].Width = 1;
             }
 
-            num = silver / 10 % 10;
+            num = goldNum / 10 % 10;
             if (num > 0)
             {
                 numGold[1].StartX = num * 64;
@@ -136,11 +136,11 @@ namespace Ninja360
             }
 
             // The ones digit is always shown, so a value of 0 displays as a single '0'.
-            num = silver % 10;
+            num = goldNum % 10;
             numGold[2].StartX = num * 64;
 
             // シルバーの数。
-            num = bronze / 100;
+            num = silverNum / 100;
             if (num > 0)
             {
                 numSilver[0].StartX = num * 64;
@@ -151,7 +151,7 @@ namespace Ninja360
                 numSilver[0].Width = 1;
             }
 
-            num = bronze / 10 % 10;
+            num = silverNum / 10 % 10;
             if (num > 0)
             {
                 numSilver[1].StartX = num * 64;
@@ -162,11 +162,11 @@ namespace Ninja360
                 numSilver[1].Width = 1;
             }
 
-            num = bronze % 10;
+            num = silverNum % 10;
             numSilver[2].StartX = num * 64;
 
             // ブロンズの数。
-            num = limit / 100;
+            num = bronzeNum / 100;
             if (num > 0)
             {
                 numBronze[0].StartX = num * 64;
@@ -177,7 +177,7 @@ namespace Ninja360
                 numBronze[0].Width = 1;
             }
 
-            num = limit / 10 % 10;
+            num = bronzeNum / 10 % 10;
             if (num > 0)
             {
                 numBronze[1].StartX = num * 64;
@@ -188,7 +188,7 @@ namespace Ninja360
                 numBronze[1].Width = 1;
             }
 
-            num = limit % 10;
+            num = bronzeNum % 10;
             numBronze[2].StartX = num * 64;
         }
 
