@@ -60,7 +60,7 @@ namespace Ninja360
                     basicEffect.Alpha = Alpha;
                     basicEffect.TextureEnabled = true;
 
-                    basicEffect.Texture = (Texture2D)TextureManage.GetObject().GetTexture((TextureName)this.useTexture);
+                    basicEffect.Texture = TextureManage.GetObject().GetTexture((TextureName)this.useTexture);
 
                     // If no camera exists yet, a fixed view and projection are used so drawing
                     // still works.
