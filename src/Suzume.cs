@@ -53,7 +53,7 @@ namespace Ninja360 // 名前空間宣言
 				{
                     texNum = 0;
 				}
-                SetUseTexture((TextureName)(57 + texNum));
+                SetUseTexture((TextureName)((byte)TextureName.Suzume01 + texNum));
 			}
             PosX += DirX;
             PosY += DirY;
@@ -80,7 +80,7 @@ namespace Ninja360 // 名前空間宣言
                 {
                     texNum = 0;
                 }
-                SetUseTexture((TextureName)(57 + texNum));
+                SetUseTexture((TextureName)((byte)TextureName.Suzume01 + texNum));
             }
             float z = PosZ;
             PosZ = 0.0f;

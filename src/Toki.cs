@@ -56,7 +56,7 @@ namespace Ninja360
                 {
                     texNum = 0;
                 }
-                this.SetUseTexture((TextureName)(byte)(61 + texNum));
+                this.SetUseTexture((TextureName)(byte)((byte)TextureName.Toki01 + texNum));
             }
 
             this.PosX -= this.DirX;
@@ -85,7 +85,7 @@ namespace Ninja360
                 {
                     texNum = 0;
                 }
-                this.SetUseTexture((TextureName)(byte)(61 + texNum));
+                this.SetUseTexture((TextureName)(byte)((byte)TextureName.Toki01 + texNum));
             }
 
 
