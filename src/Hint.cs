@@ -97,7 +97,7 @@ namespace Ninja360
                         koban.PosX = yazi.PosX = 62.0f;
                         clippingFlag = true;
                     }
-                    else if (drawPos[i].X > 1280)
+                    else if (drawPos[i].X > WindowSize.WindowWidth)
                     {
                         koban.PosX = yazi.PosX = 1218.0f;
                         clippingFlag = true;
@@ -108,7 +108,7 @@ namespace Ninja360
                         koban.PosY = yazi.PosY = 62.0f;
                         clippingFlag = true;
                     }
-                    else if (drawPos[i].Y > 720)
+                    else if (drawPos[i].Y > WindowSize.WindowHeight)
                     {
                         koban.PosY = yazi.PosY = 658.0f;
                         clippingFlag = true;
