@@ -68,12 +68,12 @@ namespace Ninja360
             this.RotZ = Game1.GetObject.Random.Next(360);
             this.isUse = true;
 
-            float rad = Slope.GetInstance().GetAngle();
+            float slopeAngle = Slope.GetInstance().GetAngle();
             Vector3 addPos = Vector3.Up;
-            Vector3 fadeAngle = Player.GetInstance().ActionFacade.UpVector;
+            Vector3 upVec = Player.GetInstance().ActionFacade.UpVector;
             // Lifts the puff 25 units along the player's up vector so it stays clear of the ground
             // on the rotated stage.
-            this.position += fadeAngle * 25;
+            this.position += upVec * 25;
 
             switch (_n)
             {
@@ -81,16 +81,16 @@ namespace Ninja360
                     addPos = Vector3.Zero;
                     break;
                 case 1:
-                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(rad))) * 25;
+                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(slopeAngle))) * 25;
                     break;
                 case 2:
-                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(rad+ 90))) * 15;
+                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(slopeAngle+ 90))) * 15;
                     break;
                 case 3:
-                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(rad + 180))) * 15;
+                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(slopeAngle + 180))) * 15;
                     break;
                 case 4:
-                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(rad + 270))) * 25;
+                    addPos = Vector3.Transform(addPos, Matrix.CreateRotationZ(MathHelper.ToRadians(slopeAngle + 270))) * 25;
                     break;
             }
             this.position += addPos;
