@@ -34,8 +34,8 @@ namespace Ninja360
 		public static void SetWindowSize(float _rasio) // 比率にそって幅と高さを設定する
 		{
 			// Keeps 16:9; a ratio of 0.5 gives 640x360 with both ratios 0.5.
-			size.X = 1280 * _rasio; 
-			size.Y = 720 * _rasio;
+			size.X = WindowWidth * _rasio; 
+			size.Y = WindowHeight * _rasio;
 			halfSize.X = (int)(size.X * 0.5f);
 			halfSize.Y = (int)(size.Y * 0.5f);
 			rasio.X = size.X / WindowWidth;
