@@ -21,7 +21,7 @@ namespace Ninja360
         static ModelManage modelManage;
 
         /// <summary>
-        /// Sized from the NumOfModel marker, so that marker must stay the last enum member. Indexes
+        /// Sized from the ModelNum marker, so that marker must stay the last enum member. Indexes
         /// go through a byte cast, so the model count must stay under 256.
         /// </summary>
         Model[] model = new Model[(byte)ModelName.ModelNum];

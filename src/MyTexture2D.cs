@@ -247,7 +247,7 @@ namespace Ninja360
         public TextureName UseTexture
         {
             get { return (TextureName)textureNumber; }
-            // Values at or past NumOfTexture are ignored and the current texture is kept.
+            // Values at or past TextureNum are ignored and the current texture is kept.
             set 
             {
                 if ((byte)value < 0 || (byte)value >= (byte)TextureName.TextureNum) return;

@@ -85,7 +85,7 @@ namespace Ninja360
             texture[(int)TextureName.TitleName] = _content.Load<Texture2D>("Texture/Menu/tittle");
             texture[(int)TextureName.ClearTex] = _content.Load<Texture2D>("Texture/Menu/4_2");
             texture[(int)TextureName.Makimono] = _content.Load<Texture2D>("Texture/Menu/makimono");
-            // Only MenuWord, Object and Tutorial have separate Japanese and English art; every
+            // Only Word, Object and Tutorial have separate Japanese and English art; every
             // other texture is shared. The language is chosen once, at load time.
             if (Game1.GetObject.IsJapan)
             {
@@ -181,7 +181,7 @@ namespace Ninja360
             texture[(int)TextureName.Credit] = _content.Load<Texture2D>("Texture/Menu/credit");
         }
         /// <summary>
-        /// MenuLeaf is loaded separately from LoadTexture; GetTexture returns null for it until
+        /// Leaf is loaded separately from LoadTexture; GetTexture returns null for it until
         /// this has been called.
         /// </summary>
         public void LoadBeginGame(ContentManager _content)
@@ -195,7 +195,7 @@ namespace Ninja360
         public void SetIconTexture()
         {
             while (Guide.IsVisible) ;
-            // No gamer signed in on the pad at MyGamePad.Index leaves IconSelect unchanged, so it
+            // No gamer signed in on the pad at MyGamePad.Index leaves Icon unchanged, so it
             // stays null or keeps the previous player's picture.
             if (Gamer.SignedInGamers[MyGamePad.Index] != null)
                 texture[(int)TextureName.Icon] = Gamer.SignedInGamers[MyGamePad.Index].GetProfile().GamerPicture;
